@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+
+namespace DevExpress.EasyTest.Framework.Commands {
+	public class UnselectRecordsCommand : BaseTableCommand {
+		/// <summary>
+		/// The base call throws when no row matched, so UnselectRow never receives -1.
+		/// </summary>
+		protected override void ProcessRow(int rowNumber, Parameter parameter, List<IGridColumn> columnIndexes, string[] cellValues, string searchTrace) {
+			base.ProcessRow(rowNumber, parameter, columnIndexes, cellValues, searchTrace);
+			table.GetInterface<IGridRowsSelection>().UnselectRow(rowNumber);
+		}
+		public UnselectRecordsCommand() {
+			HasMainParameter = true;
+		}
+	}
+}
