@@ -36,14 +36,14 @@ namespace DevExpress.EasyTest.Framework {
             }
         }
         /// <summary>
-        /// Serializes through a MemoryStream. GetBuffer returns the whole backing array, so the
-        /// string can end with unused zero bytes beyond the written length.
+        /// Serializes through a MemoryStream. ToArray takes only the written bytes, not the unused
+        /// zero bytes of the backing array.
         /// </summary>
         public override string ToString() {
             XmlSerializer xmlSerializer = new XmlSerializer(typeof(LogTests));
             using(MemoryStream ms = new MemoryStream()) {
                 xmlSerializer.Serialize(ms, this);
-                return Encoding.UTF8.GetString(ms.GetBuffer());
+                return Encoding.UTF8.GetString(ms.ToArray());
             }
         }
         /// <summary>
@@ -100,8 +100,8 @@ namespace DevExpress.EasyTest.Framework {
         [XmlIgnore]
         public PositionInScript PositionInScript;
         /// <summary>
-        /// Stack is read-only, so XmlSerializer can only emit it and never sets it on load. The
-        /// getter recreates it if the field is ever null.
+        /// XmlSerializer writes only properties it can also set, so Stack has a setter. The getter
+        /// recreates it if the field is ever null.
         /// </summary>
         CDATA stack = new CDATA();
         public CDATA Stack {
@@ -111,6 +111,7 @@ namespace DevExpress.EasyTest.Framework {
                 }
                 return stack;
             }
+            set { stack = value; }
         }
         public CDATA Message = new CDATA();
     }
