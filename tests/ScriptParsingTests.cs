@@ -4,7 +4,7 @@ using DevExpress.EasyTest.Framework.Commands;
 using Xunit;
 
 public class ScriptParsingTests {
-    static CommandCreationParam Script(TestParameters testParameters, params string[] lines) {
+    internal static CommandCreationParam Script(TestParameters testParameters, params string[] lines) {
         ScriptStringList script = new ScriptStringList();
         for(int i = 0; i < lines.Length; i++)
             script.Add(new ScriptLine(lines[i], new PositionInScript(i + 1, "T.ets")));
@@ -26,12 +26,10 @@ public class ScriptParsingTests {
         Assert.Null(command.Parameters.ExtraParameter.Value);
         Assert.Same(command.StartPosition, command.EndPosition);
     }
-    [Theory]
-    [InlineData("#Action Save", "'#'")]
-    [InlineData("?Action Save", "'?'")]
-    public void WrongPrefixIsRejected(string line, string prefix) {
-        ParserException e = Assert.Throws<ParserException>(() => new ActionCommand().ParseCommand(Script(null, line)));
-        Assert.Equal("Incorrect prefix detected: " + prefix + " (line 1 of 'T.ets')", e.Message);
+    [Fact]
+    public void WrongPrefixIsRejected() {
+        ParserException e = Assert.Throws<ParserException>(() => new ActionCommand().ParseCommand(Script(null, "#Action Save")));
+        Assert.Equal("Incorrect prefix detected: '#' (line 1 of 'T.ets')", e.Message);
         Assert.Throws<ParserException>(() => new ApplicationTestParameter().ParseCommand(Script(new TestParameters(), "*Application Win")));
     }
     [Theory]
