@@ -1,0 +1,52 @@
+// Stand-in for DevExpress.ExpressApp's modules (ModuleBase, SystemModule, EditorDescriptor, ViewType), DevExpress.ExpressApp.Updating's ModuleUpdater and DevExpress.Utils' toolbox attribute.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Reflection;
+using DevExpress.ExpressApp.Editors;
+using DevExpress.Xpo;
+
+namespace DevExpress.ExpressApp {
+    public enum ViewType { Any, DetailView, ListView }
+    /// <summary>A module; the application loads its required modules before it.</summary>
+    public class ModuleBase : Component {
+        public List<Type> RequiredModuleTypes { get; } = new List<Type>();
+        protected internal virtual void RegisterEditorDescriptors(List<EditorDescriptor> editorDescriptors) {
+        }
+        protected internal virtual IList<Assembly> GetAdditionalBusinessClassAssemblies() {
+            return new Assembly[0];
+        }
+    }
+}
+
+namespace DevExpress.ExpressApp.SystemModule {
+    public class SystemModule : ModuleBase {
+    }
+}
+
+namespace DevExpress.ExpressApp.Editors {
+    public abstract class EditorDescriptor {
+    }
+}
+
+namespace DevExpress.ExpressApp.Updating {
+    /// <summary>Brings a module's data up to date in the session it is given.</summary>
+    public class ModuleUpdater {
+        public ModuleUpdater(Session session, Version currentDBVersion) {
+            Session = session;
+            CurrentDBVersion = currentDBVersion;
+        }
+        public Session Session { get; }
+        public Version CurrentDBVersion { get; }
+        public virtual void UpdateDatabaseAfterUpdateSchema() {
+        }
+    }
+}
+
+namespace DevExpress.Utils {
+    [AttributeUsage(AttributeTargets.Class)]
+    public class ToolboxTabNameAttribute : Attribute {
+        public ToolboxTabNameAttribute(string tabName) {
+        }
+    }
+}
