@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Linq;
 using DevExpress.EasyTest.Framework;
 using DevExpress.EasyTest.Framework.Commands;
 using Xunit;
@@ -62,5 +64,30 @@ public class ScriptParsingTests {
         Assert.Equal(@"a, 'b, c' ,, 'd\'' ,", parameter.Value);
         Assert.False(Parameter.IsValid("Name=John"));
         Assert.Throws<ParserException>(() => new Parameter("Name=John", null));
+    }
+    static CommandCollection ParseFile(TestParameters testParameters, params string[] lines) {
+        string fileName = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName, "T.ets");
+        File.WriteAllLines(fileName, lines);
+        return ScriptParser.Parse(ScriptParser.ReadScript(fileName), testParameters, "/scripts");
+    }
+    [Fact]
+    public void ScriptFileBecomesItsCommands() {
+        TestParameters parameters = new TestParameters();
+        CommandCollection commands = ParseFile(parameters, "; a comment", "#Application Win", "#DropDB Old", "#DBToRestore Db",
+            "#Precondition WinOnly", "", "*Action Save", "!FillForm", " Name = John", "  ; inside", " Age != 3", "*CompareScreenshot Main.png");
+        Assert.Equal(new[] { typeof(ApplicationTestParameter), typeof(DropDBTestParameter), typeof(DBToRestoreTestParameter), typeof(PrecondiotionParameter),
+            typeof(ActionCommand), typeof(FillFormCommand), typeof(CompareScreenshotCommand) }, commands.Cast<Command>().Select(c => c.GetType()));
+        Assert.Equal(new[] { 2, 3, 4, 5, 7, 8, 12 }, commands.Cast<Command>().Select(c => c.StartPosition.LineNumber));
+        Assert.True(commands[5].ExpectException);
+        Assert.Equal(new[] { "Name", "Age" }, commands[5].Parameters.Cast<Parameter>().Select(p => p.Name));
+        Assert.Equal(11, commands[5].EndPosition.LineNumber);
+        Assert.Equal("/scripts", ((CompareScreenshotCommand)commands[6]).ScriptPath);
+        Assert.Equal(new[] { "Win", "Old", "Db", "WinOnly" }, new[] { parameters.ApplicationNames[0], parameters.DatabasesToDrop[0], parameters.DatabasesToRestore[0], parameters.ApplicationParameters[0] });
+    }
+    [Theory]
+    [InlineData("Unknown command: 'Frobnicate' (line 3 of 'T.ets')", "*Action Save", "", "*Frobnicate Now")]
+    [InlineData("Invalid script line: 'Name=John' (line 3 of 'T.ets')", "*Action Save", " ; note", " Name=John")]
+    public void ParserErrorsTellTheirLine(string message, params string[] lines) {
+        Assert.Equal(message, Assert.Throws<ParserException>(() => ParseFile(new TestParameters(), lines)).Message);
     }
 }

@@ -11,8 +11,12 @@ namespace DevExpress.EasyTest.Framework {
     }
     /// <summary>
     /// Drives one tested application; CommonAdapterCreator creates it from the type an adapter
-    /// assembly names in its AdapterAttribute.
+    /// assembly names in its AdapterAttribute. TestExecutor runs the application, closes and runs
+    /// it again for ReopenApplication, and kills it when the application's run ends.
     /// </summary>
     public interface IApplicationAdapter {
+        ICommandAdapter RunApplication(TestApplication testApplication);
+        void CloseApplication(TestApplication testApplication);
+        void KillApplication(TestApplication testApplication);
     }
 }
