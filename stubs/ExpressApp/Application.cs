@@ -14,7 +14,6 @@ using DevExpress.ExpressApp.DC;
 using DevExpress.ExpressApp.Editors;
 using DevExpress.ExpressApp.Layout;
 using DevExpress.ExpressApp.Model;
-using DevExpress.ExpressApp.Security;
 using DevExpress.ExpressApp.Updating;
 using DevExpress.Persistent.Base;
 using DevExpress.Persistent.BaseImpl;
@@ -60,13 +59,13 @@ namespace DevExpress.ExpressApp {
 			}
 			foreach(Type type in types.Where(t => typeof(PropertyEditor).IsAssignableFrom(t)))
 				foreach(PropertyEditorAttribute attribute in type.GetCustomAttributes(typeof(PropertyEditorAttribute), false))
-					editorDescriptors.Add(new EditorDescriptor(attribute.PropertyType, type, attribute.IsDefaultEditor));
+					editorDescriptors.Add(new PropertyEditorDescriptor(attribute.PropertyType, type, attribute.IsDefaultEditor));
 			Model = (IModelApplication)new ModelNode(typeof(IModelApplication), extenders, types.Where(t => t.IsDefined(typeof(DomainLogicAttribute), false)).ToList()).proxy;
 			Model.Title = applicationName;
 			foreach(Type type in businessClasses) AddClassModel(type);
 			controllerTypes.AddRange(types.Where(t => typeof(Controller).IsAssignableFrom(t) && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null));
 			UnitOfWork unitOfWork = new UnitOfWork(dataLayer);
-			foreach(Type type in types.Where(t => typeof(ModuleUpdater).IsAssignableFrom(t) && !t.IsAbstract))
+			foreach(Type type in types.Where(t => t.IsSubclassOf(typeof(ModuleUpdater))))
 				((ModuleUpdater)Activator.CreateInstance(type, unitOfWork, new Version(0, 0))).UpdateDatabaseAfterUpdateSchema();
 			unitOfWork.CommitChanges();
 		}
@@ -88,16 +87,16 @@ namespace DevExpress.ExpressApp {
 			listView.ModelClass = detailView.ModelClass = modelClass;
 			listView.Caption = detailView.Caption = modelClass.Caption;
 			foreach(PropertyInfo property in type.GetProperties().Where(p => businessClasses.Contains(p.DeclaringType) && p.GetIndexParameters().Length == 0)) {
-				bool collection = typeof(IList).IsAssignableFrom(property.PropertyType);
+				bool collection = typeof(XPCollection).IsAssignableFrom(property.PropertyType);
 				VisibleInListViewAttribute inList = (VisibleInListViewAttribute)Attribute.GetCustomAttribute(property, typeof(VisibleInListViewAttribute));
-				if(!collection && (inList == null || inList.Value)) AddItem(listView.Columns.AddNode<IModelColumn>(property.Name), property);
+				if(!collection && (inList == null || inList.Visible)) AddItem(listView.Columns.AddNode<IModelColumn>(property.Name), property);
 				AddItem(detailView.Items.AddNode<IModelMemberViewItem>(property.Name), property);
 			}
 		}
 		void AddItem(IModelMemberViewItem item, PropertyInfo property) {
 			item.PropertyName = property.Name;
 			item.Caption = Regex.Replace(property.Name, "(?<=[a-z])(?=[A-Z])", " ");
-			EditorDescriptor editor = editorDescriptors.LastOrDefault(d => d.IsDefault && d.PropertyType.IsAssignableFrom(property.PropertyType));
+			PropertyEditorDescriptor editor = editorDescriptors.OfType<PropertyEditorDescriptor>().LastOrDefault(d => d.IsDefault && d.PropertyType.IsAssignableFrom(property.PropertyType));
 			item.PropertyEditorType = editor == null ? typeof(PropertyEditor) : editor.EditorType;
 		}
 		public IModelClass FindModelClass(Type type) {
@@ -124,16 +123,18 @@ namespace DevExpress.ExpressApp {
 		}
 		PropertyEditor CreatePropertyEditor(ObjectSpace objectSpace, Type objectType, IModelMemberViewItem item) {
 			PropertyInfo property = objectType.GetProperty(item.PropertyName);
-			if(!typeof(IList).IsAssignableFrom(property.PropertyType))
-				return (PropertyEditor)Activator.CreateInstance(item.PropertyEditorType, objectType, item);
 			Type elementType = property.PropertyType.IsGenericType ? property.PropertyType.GetGenericArguments()[0] : typeof(object);
-			IModelListView model = FindModelClass(elementType).DefaultListView;
+			IModelClass elementClass = FindModelClass(elementType);
+			if(!typeof(XPCollection).IsAssignableFrom(property.PropertyType) || elementClass == null)
+				return (PropertyEditor)item.PropertyEditorType.GetConstructor(new[] { typeof(Type), typeof(IModelMemberViewItem) }).Invoke(new object[] { objectType, item });
+			IModelListView model = elementClass.DefaultListView;
 			ListView nested = new ListView(model, new PropertyCollectionSource(objectSpace, elementType, null, property), CreateListEditor(model), false);
 			return new ListPropertyEditor(objectType, item, nested);
 		}
 		/// <summary>The list view's editor: the one the model names, else the plain one.</summary>
 		protected internal virtual ListEditor CreateListEditor(IModelListView model) {
-			return (ListEditor)Activator.CreateInstance(model.EditorType ?? typeof(ListEditor), model);
+			// A model node is a proxy, which Activator's binder does not match to the parameter: the constructor is found by signature.
+			return (ListEditor)(model.EditorType ?? typeof(ListEditor)).GetConstructor(new[] { typeof(IModelListView) }).Invoke(new object[] { model });
 		}
 		protected internal virtual LayoutManager CreateLayoutManager() {
 			return new LayoutManager();
@@ -156,6 +157,9 @@ namespace DevExpress.ExpressApp {
 		public object Object { get; }
 		public string PropertyName { get; }
 	}
+	public class XafTypesInfo {
+		public static XafTypesInfo Instance { get; } = new XafTypesInfo();
+	}
 	/// <summary>A unit of work seen by views: objects are created, found, deleted and committed through it.</summary>
 	public class ObjectSpace : IDisposable {
 		public ObjectSpace(UnitOfWork session, XafTypesInfo typesInfo) { Session = session; }
@@ -169,6 +173,10 @@ namespace DevExpress.ExpressApp {
 		public T CreateObject<T>() { return (T)CreateObject(typeof(T)); }
 		public IList GetObjects(Type type) { return Session.GetObjects(type); }
 		public T FindObject<T>(CriteriaOperator criteria) { return Session.FindObject<T>(criteria); }
+		/// <summary>Reports a change made through an editor.</summary>
+		public void SetModified(object obj, string propertyName) {
+			if(ObjectChanged != null) ObjectChanged(this, new ObjectChangedEventArgs(obj, propertyName));
+		}
 		public void Delete(IList objects) {
 			foreach(object obj in objects.Cast<object>().ToList()) Session.Delete(obj);
 		}

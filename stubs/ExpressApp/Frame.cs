@@ -7,7 +7,6 @@ using DevExpress.ExpressApp.Actions;
 using DevExpress.ExpressApp.Utils;
 
 namespace DevExpress.ExpressApp {
-	public enum ViewType { Any, ListView, DetailView }
 	public enum Nesting { Any, Root, Nested }
 	public enum WindowType { Any, Main, Child }
 

@@ -22,7 +22,7 @@ namespace DevExpress.ExpressApp.SystemModule {
 				Type type = modelClass.TypeInfo.Type;
 				NavigationItemAttribute navigation = (NavigationItemAttribute)Attribute.GetCustomAttribute(type, typeof(NavigationItemAttribute));
 				if(navigation == null && !type.IsDefined(typeof(DefaultClassOptionsAttribute), true)) continue;
-				string group = navigation == null ? "Default" : navigation.GroupName;
+				string group = navigation == null ? "Default" : navigation.Group;
 				ChoiceActionItem groupItem = ShowNavigationItemAction.Items.FirstOrDefault(i => i.Caption == group);
 				if(groupItem == null) ShowNavigationItemAction.Items.Add(groupItem = new ChoiceActionItem(group, null));
 				groupItem.Items.Add(new ChoiceActionItem(modelClass.Caption, type));

@@ -5,6 +5,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Reflection;
 using DevExpress.ExpressApp.DC;
 using DevExpress.ExpressApp.Editors;
@@ -86,6 +87,7 @@ namespace DevExpress.ExpressApp {
 		public DetailView(IModelDetailView model, ObjectSpace objectSpace, object obj, IList<ViewItem> items, LayoutManager layoutManager, bool isRoot)
 			: base(model, objectSpace, isRoot) {
 			Items = items;
+			foreach(ViewItem item in items) item.View = this;
 			LayoutManager = layoutManager;
 			CurrentObject = obj;
 		}
@@ -139,7 +141,7 @@ namespace DevExpress.ExpressApp {
 				if(CollectionChanged != null) CollectionChanged(this, EventArgs.Empty);
 			}
 		}
-		public override IList List { get { return masterObject == null ? new object[0] : (IList)property.GetValue(masterObject, null); } }
+		public override IList List { get { return masterObject == null ? new object[0] : ((IEnumerable)property.GetValue(masterObject, null)).Cast<object>().ToList(); } }
 		public event EventHandler CollectionChanged;
 	}
 }
@@ -169,6 +171,7 @@ namespace DevExpress.ExpressApp.Editors {
 		}
 		public string Id { get; }
 		public Type ObjectType { get; }
+		public View View { get; internal set; }
 		public object Control { get; protected set; }
 		public virtual object CurrentObject { get; set; }
 		public virtual void CreateControl() { }
@@ -195,7 +198,10 @@ namespace DevExpress.ExpressApp.Editors {
 		public BoolList AllowEdit { get; } = new BoolList();
 		public object PropertyValue {
 			get { return CurrentObject == null ? null : MemberInfo.GetValue(CurrentObject, null); }
-			set { MemberInfo.SetValue(CurrentObject, value, null); }
+			set {
+				MemberInfo.SetValue(CurrentObject, value, null);
+				View.ObjectSpace.SetModified(CurrentObject, PropertyName);
+			}
 		}
 	}
 	/// <summary>A collection property shown as a nested list view.</summary>

@@ -49,6 +49,8 @@ namespace DevExpress.Persistent.Base {
     /// <summary>The lookup of the property offers the collection at this path of the edited object.</summary>
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
     public class DataSourcePropertyAttribute : Attribute {
+        public DataSourcePropertyAttribute(string dataSourceProperty) : this(dataSourceProperty, DataSourcePropertyIsNullMode.SelectNothing) {
+        }
         public DataSourcePropertyAttribute(string dataSourceProperty, DataSourcePropertyIsNullMode mode) {
             DataSourceProperty = dataSourceProperty;
             DataSourcePropertyIsNullMode = mode;
