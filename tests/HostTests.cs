@@ -11,6 +11,9 @@ using DevExpress.XtraScheduler;
 using WINAPP.Module;
 using Xunit;
 
+// SecuritySystem.CurrentUser is one for the process: tests that log on must not run side by side.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 public class HostTests {
 	[Fact]
 	public void WinappSetsUpLogsOnAndEditsVehicles() {
