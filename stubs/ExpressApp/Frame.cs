@@ -109,6 +109,13 @@ namespace DevExpress.ExpressApp {
 		protected virtual void OnViewChanging(View view) { }
 		protected virtual void OnViewControlsCreated() { }
 	}
+	/// <summary>A view controller for one kind of view, which it sees as that kind.</summary>
+	public abstract class ViewController<TView> : ViewController where TView : View {
+		protected ViewController() {
+			TargetViewType = typeof(TView) == typeof(ListView) ? ViewType.ListView : typeof(TView) == typeof(DetailView) ? ViewType.DetailView : ViewType.Any;
+		}
+		public new TView View { get { return (TView)base.View; } }
+	}
 	public abstract class WindowController : Controller {
 		public WindowType TargetWindowType { get; set; }
 		public Window Window { get { return Frame as Window; } }
