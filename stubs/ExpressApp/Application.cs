@@ -10,6 +10,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using DevExpress.Data.Filtering;
+using DevExpress.Data.Filtering.Helpers;
 using DevExpress.ExpressApp.DC;
 using DevExpress.ExpressApp.Editors;
 using DevExpress.ExpressApp.Layout;
@@ -173,6 +174,7 @@ namespace DevExpress.ExpressApp {
 		public T CreateObject<T>() { return (T)CreateObject(typeof(T)); }
 		public IList GetObjects(Type type) { return Session.GetObjects(type); }
 		public T FindObject<T>(CriteriaOperator criteria) { return Session.FindObject<T>(criteria); }
+		public EvaluatorContextDescriptor GetEvaluatorContextDescriptor(Type type) { return new EvaluatorContextDescriptor(); }
 		/// <summary>Reports a change made through an editor.</summary>
 		public void SetModified(object obj, string propertyName) {
 			if(ObjectChanged != null) ObjectChanged(this, new ObjectChangedEventArgs(obj, propertyName));
