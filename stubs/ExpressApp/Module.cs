@@ -13,6 +13,8 @@ namespace DevExpress.ExpressApp {
     public class ModuleBase : Component {
         public List<Type> RequiredModuleTypes { get; } = new List<Type>();
         public List<Type> AdditionalBusinessClasses { get; } = new List<Type>();
+        /// <summary>The host collects no domain components, so a module turning this off changes nothing.</summary>
+        protected bool AutomaticCollectDomainComponents { get; set; } = true;
         /// <summary>Registers the extension interfaces the module's model nodes answer for.</summary>
         public virtual void ExtendModelInterfaces(ModelInterfaceExtenders extenders) {
         }

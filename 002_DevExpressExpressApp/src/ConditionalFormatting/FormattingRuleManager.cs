@@ -31,8 +31,7 @@ namespace DevExpress.ExpressApp.ConditionalFormatting
 			// "FF0000", padded to "ffFF0000", which is opaque red. Anything else is treated as a
 			// known colour name.
 			if (colorString.StartsWith("#") || colorString.StartsWith("0x")) {
-				// TrimStart removes every leading '#', '0' and 'x', not just the prefix.
-				string hex = colorString.TrimStart('#', '0', 'x');
+				string hex = colorString.Substring(colorString.StartsWith("#") ? 1 : 2);
 				if (hex.Length <= 6)
 					hex = "ff000000".Substring(0, 8 - hex.Length) + hex;
 				return System.Drawing.Color.FromArgb(int.Parse(hex,

@@ -1,7 +1,10 @@
 // Stand-in for DevExpress.ExpressApp.Win.Editors: GridListEditor, the list editor showing a grid with one column
 // per visible member of the list view's model, and its XafGridColumn.
+using System;
 using System.Linq;
+using DevExpress.ExpressApp.Editors;
 using DevExpress.ExpressApp.Model;
+using DevExpress.Persistent.Base;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
@@ -14,7 +17,7 @@ namespace DevExpress.ExpressApp.Win.Editors {
 		}
 		public string PropertyName { get; }
 	}
-	public class GridListEditor : DevExpress.ExpressApp.Editors.ListEditor {
+	public class GridListEditor : DevExpress.ExpressApp.Editors.ListEditor, ISupportConditionalFormatting {
 		public GridListEditor(IModelListView model) : base(model) { }
 		public GridControl Grid { get; private set; }
 		public GridView GridView { get; private set; }
@@ -26,6 +29,13 @@ namespace DevExpress.ExpressApp.Win.Editors {
 				Control = Grid;
 			}
 			return Control;
+		}
+		public event EventHandler<ObjectConditionalFormattingEventArgs> ObjectConditionalFormatting;
+		/// <summary>The colours the grid draws a row object in (propertyName empty) or one of its cells in; null when none are given.</summary>
+		public ColorSet GetAppearance(object obj, string propertyName) {
+			ObjectConditionalFormattingEventArgs args = new ObjectConditionalFormattingEventArgs(obj, propertyName);
+			if(ObjectConditionalFormatting != null) ObjectConditionalFormatting(this, args);
+			return args.ColorSet;
 		}
 		public string FindColumnPropertyName(GridColumn column) {
 			XafGridColumn xafColumn = column as XafGridColumn;
