@@ -1,4 +1,5 @@
-// Stand-in for DevExpress.Persistent.Base: the attributes business classes give the application's model.
+// Stand-in for DevExpress.Persistent.Base: the attributes business classes give the application's model, and
+// DevExpress.Persistent.Base.Tracing's Tracer, which writes to System.Diagnostics.Trace.
 using System;
 
 namespace DevExpress.Persistent.Base {
@@ -57,5 +58,13 @@ namespace DevExpress.Persistent.Base {
         }
         public string DataSourceProperty { get; }
         public DataSourcePropertyIsNullMode DataSourcePropertyIsNullMode { get; }
+    }
+}
+
+namespace DevExpress.Persistent.Base.Tracing {
+    public static class Tracer {
+        public static void LogWarning(string text) {
+            System.Diagnostics.Trace.TraceWarning(text);
+        }
     }
 }

@@ -8,6 +8,13 @@ using DevExpress.ExpressApp.Win.Layout;
 
 namespace DevExpress.ExpressApp.Win {
 	public class WinApplication : XafApplication {
+		public WinApplication() {
+			// A shown view's control gets its window handle, as it does on a form.
+			ViewShown += (s, e) => {
+				System.Windows.Forms.Control control = e.TargetFrame.View.Control as System.Windows.Forms.Control;
+				if(control != null) control.CreateControl();
+			};
+		}
 		/// <summary>The grid, unless the model names another editor.</summary>
 		protected internal override ListEditor CreateListEditor(IModelListView model) {
 			return model.EditorType == null ? new GridListEditor(model) : base.CreateListEditor(model);
