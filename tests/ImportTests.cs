@@ -54,6 +54,17 @@ public class ImportTests {
     }
 
     [Fact]
+    public void DriverCellsAreConvertedToEnumDateAndCountry() {
+        var objectSpace = WinApp.LogOn().CreateObjectSpace();
+        ImportData.Import(objectSpace, typeof(MyCountry), WinApp.Workbook(new[] { "CountryCode" }, new object[] { "VN" }));
+        ImportData.Import(objectSpace, typeof(Driver), WinApp.Workbook(new[] { "DriverID", "Sex", "Birthday", "MyCountry" }, new object[] { "D1", "female", "1990-05-17", "VN" }));
+        var driver = (Driver)objectSpace.GetObjects(typeof(Driver))[0];
+        Assert.Equal(SexEnum.Female, driver.Sex);
+        Assert.Equal(new DateTime(1990, 5, 17), driver.Birthday);
+        Assert.Equal("VN", driver.MyCountry.CountryCode);
+    }
+
+    [Fact]
     public void RowsWithAnUnknownReferenceOrABadValueAreReportedAndLeftOut() {
         XafApplication app;
         var list = VehiclesWithCategoryAndStatus(out app);
