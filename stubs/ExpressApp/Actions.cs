@@ -99,11 +99,14 @@ namespace DevExpress.ExpressApp.Actions {
 		public SingleChoiceAction(IContainer container) : base(container) { }
 		public SingleChoiceAction(Controller owner, string id) : base(owner, id) { }
 		public List<ChoiceActionItem> Items { get; } = new List<ChoiceActionItem>();
+		/// <summary>The item last executed when items are modes (the action's value).</summary>
+		public ChoiceActionItem SelectedItem { get; set; }
 		public SingleChoiceActionItemType ItemType { get; set; }
 		public EmptyItemsBehavior EmptyItemsBehavior { get; set; }
 		public event SingleChoiceActionExecuteEventHandler Execute;
 		public void DoExecute(ChoiceActionItem item) {
 			if(!Confirmed()) return;
+			if(ItemType == SingleChoiceActionItemType.ItemIsMode) SelectedItem = item;
 			SingleChoiceActionExecuteEventArgs args = new SingleChoiceActionExecuteEventArgs { Action = this, SelectedChoiceActionItem = item };
 			Fill(args);
 			if(Execute != null) Execute(this, args);

@@ -174,6 +174,8 @@ namespace DevExpress.ExpressApp {
 		public T CreateObject<T>() { return (T)CreateObject(typeof(T)); }
 		public IList GetObjects(Type type) { return Session.GetObjects(type); }
 		public T FindObject<T>(CriteriaOperator criteria) { return Session.FindObject<T>(criteria); }
+		/// <summary>This object space's copy of an object of another one: null when it is not saved.</summary>
+		public object GetObject(object obj) { return Session.GetObject(obj.GetType(), ((XPBaseObject)obj).Key); }
 		public EvaluatorContextDescriptor GetEvaluatorContextDescriptor(Type type) { return new EvaluatorContextDescriptor(); }
 		/// <summary>Reports a change made through an editor.</summary>
 		public void SetModified(object obj, string propertyName) {

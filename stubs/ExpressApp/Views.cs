@@ -146,9 +146,10 @@ namespace DevExpress.ExpressApp {
 	}
 }
 namespace DevExpress.ExpressApp.Editors {
-	/// <summary>The plain list editor: a list of objects with one focused (and so selected) object.</summary>
+	/// <summary>The plain list editor: a list of objects with a focused object and the selected ones.</summary>
 	public class ListEditor {
 		object focusedObject;
+		readonly List<object> selectedObjects = new List<object>();
 		public ListEditor(IModelListView model) { Model = model; }
 		public IModelListView Model { get; }
 		public IList DataSource { get; set; }
@@ -157,10 +158,14 @@ namespace DevExpress.ExpressApp.Editors {
 			get { return focusedObject; }
 			set {
 				focusedObject = value;
+				// Focusing an object selects it alone.
+				selectedObjects.Clear();
+				if(value != null) selectedObjects.Add(value);
 				if(FocusedObjectChanged != null) FocusedObjectChanged(this, EventArgs.Empty);
 			}
 		}
-		public virtual IList SelectedObjects { get { return focusedObject == null ? new object[0] : new[] { focusedObject }; } }
+		/// <summary>A control selecting more rows adds them here.</summary>
+		public virtual IList SelectedObjects { get { return selectedObjects; } }
 		public event EventHandler FocusedObjectChanged;
 		public virtual object CreateControls() { return Control; }
 	}
