@@ -124,7 +124,9 @@ namespace DevExpress.ExpressApp {
 		}
 		PropertyEditor CreatePropertyEditor(ObjectSpace objectSpace, Type objectType, IModelMemberViewItem item) {
 			PropertyInfo property = objectType.GetProperty(item.PropertyName);
-			Type elementType = property.PropertyType.IsGenericType ? property.PropertyType.GetGenericArguments()[0] : typeof(object);
+			// An untyped collection names its element type in its association.
+			AssociationAttribute association = (AssociationAttribute)Attribute.GetCustomAttribute(property, typeof(AssociationAttribute));
+			Type elementType = property.PropertyType.IsGenericType ? property.PropertyType.GetGenericArguments()[0] : association != null ? association.ElementType : null;
 			IModelClass elementClass = FindModelClass(elementType);
 			if(!typeof(XPCollection).IsAssignableFrom(property.PropertyType) || elementClass == null)
 				return (PropertyEditor)item.PropertyEditorType.GetConstructor(new[] { typeof(Type), typeof(IModelMemberViewItem) }).Invoke(new object[] { objectType, item });
