@@ -1,4 +1,6 @@
-; Logs on as administrator (config.xml), creates a vehicle and reads it back in its form and in the list.
+; Logs on as administrator (config.xml), creates a vehicle and reads it back in its form and in the list,
+; first with WINAPP.Module alone on the plain application, then on the Windows Forms one.
+#Application WINAPP.Module
 #Application WINAPP
 #Timeout 5
 *CheckActionValue Navigation()

@@ -10,6 +10,9 @@ using System.Windows.Forms;
 using DevExpress.EasyTest.Framework;
 using DevExpress.ExpressApp.Actions;
 using DevExpress.ExpressApp.Editors;
+using DevExpress.ExpressApp.Win.Layout;
+using DevExpress.XtraLayout;
+using DevExpress.XtraLayout.Utils;
 
 [assembly: Adapter(typeof(DevExpress.ExpressApp.EasyTest.WinAdapter))]
 
@@ -142,16 +145,29 @@ namespace DevExpress.ExpressApp.EasyTest {
 				case TestControlType.Field:
 					DetailView detailView = view as DetailView;
 					PropertyEditor editor = confirmationForm != null || detailView == null ? null
-						: detailView.Items.OfType<PropertyEditor>().FirstOrDefault(i => !(i is ListPropertyEditor) && (i.Caption == name || i.PropertyName == name));
+						: detailView.Items.OfType<PropertyEditor>().FirstOrDefault(i => !(i is ListPropertyEditor) && (i.Caption == name || i.PropertyName == name) && Shown(detailView, i));
 					return editor == null ? null : new FieldControl(name, editor.View.ObjectSpace, editor.CurrentObject, editor.MemberInfo, editor.AllowEdit, false);
 				case TestControlType.Table:
 					if(confirmationForm != null) return null;
 					ListView listView = view as ListView;
 					if(listView != null) return string.IsNullOrEmpty(name) || name == listView.Model.Caption || name == listView.Id ? new TableControl(this, name, listView, null) : null;
-					ListPropertyEditor nested = view == null ? null : ((DetailView)view).Items.OfType<ListPropertyEditor>().FirstOrDefault(i => i.Caption == name || i.PropertyName == name);
+					ListPropertyEditor nested = view == null ? null : ((DetailView)view).Items.OfType<ListPropertyEditor>().FirstOrDefault(i => (i.Caption == name || i.PropertyName == name) && Shown((DetailView)view, i));
 					return nested == null ? null : new TableControl(this, name, nested.ListView, nested);
 			}
 			throw new AdapterException("Unknown control type: " + controlType);
+		}
+		/// <summary>An item is shown unless its layout item, or a group holding it, is hidden (editor state rules hide them).</summary>
+		static bool Shown(DetailView view, ViewItem item) {
+			WinLayoutManager layout = view.LayoutManager as WinLayoutManager;
+			BaseLayoutItem layoutItem = layout == null || layout.Container == null ? null : LayoutItems(layout.Container.Root).FirstOrDefault(i => i is LayoutControlItem && i.Name == item.Id);
+			if(layoutItem != null && !((LayoutControlItem)layoutItem).ContentVisible) return false;
+			for(; layoutItem != null; layoutItem = layoutItem.Parent ?? (BaseLayoutItem)((layoutItem as LayoutGroup)?.ParentTabbedGroup))
+				if(layoutItem.Visibility == LayoutVisibility.Never) return false;
+			return true;
+		}
+		static IEnumerable<BaseLayoutItem> LayoutItems(BaseLayoutItem item) {
+			IEnumerable<BaseLayoutItem> children = item is LayoutGroup ? ((LayoutGroup)item).Items : item is TabbedGroup ? ((TabbedGroup)item).TabPages : Enumerable.Empty<BaseLayoutItem>();
+			return new[] { item }.Concat(children.SelectMany(LayoutItems));
 		}
 
 		/// <summary>The active window: the waiting question's, else the main window showing the current view.</summary>

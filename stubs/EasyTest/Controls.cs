@@ -10,6 +10,7 @@ using System.Reflection;
 using DevExpress.EasyTest.Framework;
 using DevExpress.ExpressApp.Editors;
 using DevExpress.ExpressApp.Model;
+using DevExpress.ExpressApp.Win.Editors;
 using DevExpress.Persistent.Base;
 using DevExpress.Xpo;
 
@@ -51,14 +52,17 @@ namespace DevExpress.ExpressApp.EasyTest {
 			if(commit) objectSpace.CommitChanges();
 		}
 	}
+	/// <summary>A list view's column: a model column, or a grid column (which editor state rules can hide).</summary>
 	class GridColumn : IGridColumn {
-		public GridColumn(string caption, PropertyInfo member) {
+		public GridColumn(string caption, PropertyInfo member, XafGridColumn column) {
 			Caption = caption;
 			Member = member;
+			Column = column;
 		}
 		public string Caption { get; }
-		public bool Visible { get { return true; } }
+		public bool Visible { get { return Column == null || Column.Visible; } }
 		public PropertyInfo Member { get; }
+		public XafGridColumn Column { get; }
 		public override string ToString() { return Caption; }
 	}
 	/// <summary>
@@ -79,8 +83,12 @@ namespace DevExpress.ExpressApp.EasyTest {
 		IList Rows { get { return view.Editor.DataSource; } }
 		Type ObjectType { get { return view.ObjectTypeInfo.Type; } }
 		bool AllowEdit { get { return string.Equals(Values.Custom(ObjectType, "DefaultListViewAllowEdit"), "True", StringComparison.OrdinalIgnoreCase); } }
+		GridListEditor Grid { get { GridListEditor grid = view.Editor as GridListEditor; return grid == null || grid.GridView == null ? null : grid; } }
 		public IEnumerable<IGridColumn> Columns {
-			get { return ((IModelListView)view.Model).Columns.Select(c => new GridColumn(c.Caption, ObjectType.GetProperty(c.PropertyName))).ToList<IGridColumn>(); }
+			get {
+				if(Grid != null) return Grid.GridView.Columns.OfType<XafGridColumn>().Select(c => new GridColumn(c.Caption, ObjectType.GetProperty(c.PropertyName), c)).ToList<IGridColumn>();
+				return ((IModelListView)view.Model).Columns.Select(c => new GridColumn(c.Caption, ObjectType.GetProperty(c.PropertyName), null)).ToList<IGridColumn>();
+			}
 		}
 		public int GetRowCount() { return Rows.Count; }
 		public string GetCellValue(int rowIndex, IGridColumn column) {
@@ -109,10 +117,17 @@ namespace DevExpress.ExpressApp.EasyTest {
 			view.CurrentObject = editing;
 		}
 		public void EndEdit() { editing = null; }
-		/// <summary>Row -1: the row being edited, else the focused one.</summary>
+		/// <summary>Row -1: the row being edited, else the focused one. A grid opens the cell's editor unless it is kept closed.</summary>
 		public ITestControl CreateCellControl(int rowIndex, IGridColumn column) {
 			object row = rowIndex >= 0 ? Rows[rowIndex] : editing ?? view.CurrentObject;
-			return row == null ? null : new FieldControl(column.Caption, view.ObjectSpace, row, ((GridColumn)column).Member, AllowEdit, view.IsRoot);
+			if(row == null) return null;
+			bool allowEdit = AllowEdit;
+			if(Grid != null) {
+				view.CurrentObject = row;
+				Grid.GridView.FocusedColumn = ((GridColumn)column).Column;
+				allowEdit &= Grid.GridView.ShowEditor();
+			}
+			return new FieldControl(column.Caption, view.ObjectSpace, row, ((GridColumn)column).Member, allowEdit, view.IsRoot);
 		}
 		/// <summary>Without an action name the row (or the focused one) opens in a detail view; else the action acts on it.</summary>
 		public void GridAct(string actionName, int rowIndex, IGridColumn column) {
