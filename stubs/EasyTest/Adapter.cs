@@ -103,7 +103,7 @@ namespace DevExpress.ExpressApp.EasyTest {
 			confirmed = null;
 			confirmationForm.Dispose();
 			confirmationForm = null;
-			if(button != "Yes") return;
+			if(button != "Yes" || action == null) return;
 			answeringYes = true;
 			try {
 				action();
@@ -192,7 +192,7 @@ namespace DevExpress.ExpressApp.EasyTest {
 				this.action = action;
 			}
 			public bool Enabled { get { return action.Enabled; } }
-			public string Hint { get { return action.ToolTip; } }
+			public string Hint { get { return action.ToolTip ?? ""; } }
 			/// <summary>A choice action's selected item, a simple action's caption.</summary>
 			public string Text {
 				get {
