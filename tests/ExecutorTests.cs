@@ -1,18 +1,18 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Xml.Linq;
-using DevExpress.EasyTest.Framework;
 using Xunit;
 
 static class Executor {
     public static readonly string Data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data");
-    /// <summary>Runs TestExecutor on the script; returns the exit code and what it wrote to the console.</summary>
+    /// <summary>Runs TestExecutor's entry on the script; returns the exit code and what it wrote to the console.</summary>
     public static int Run(string script, out string console) {
         var writer = new StringWriter();
         var old = Console.Out;
         Console.SetOut(writer);
         try {
-            return new TestExecutor().Run(new[] { script });
+            return (int)Assembly.Load("TestExecutor").EntryPoint.Invoke(null, new object[] { new[] { script } });
         } finally {
             Console.SetOut(old);
             console = writer.ToString();
