@@ -124,7 +124,9 @@ namespace DevExpress.ExpressApp {
 		}
 		PropertyEditor CreatePropertyEditor(ObjectSpace objectSpace, Type objectType, IModelMemberViewItem item) {
 			PropertyInfo property = objectType.GetProperty(item.PropertyName);
-			Type elementType = property.PropertyType.IsGenericType ? property.PropertyType.GetGenericArguments()[0] : typeof(object);
+			// An untyped collection names its element type in its association.
+			AssociationAttribute association = (AssociationAttribute)Attribute.GetCustomAttribute(property, typeof(AssociationAttribute));
+			Type elementType = property.PropertyType.IsGenericType ? property.PropertyType.GetGenericArguments()[0] : association != null ? association.ElementType : null;
 			IModelClass elementClass = FindModelClass(elementType);
 			if(!typeof(XPCollection).IsAssignableFrom(property.PropertyType) || elementClass == null)
 				return (PropertyEditor)item.PropertyEditorType.GetConstructor(new[] { typeof(Type), typeof(IModelMemberViewItem) }).Invoke(new object[] { objectType, item });
@@ -174,6 +176,8 @@ namespace DevExpress.ExpressApp {
 		public T CreateObject<T>() { return (T)CreateObject(typeof(T)); }
 		public IList GetObjects(Type type) { return Session.GetObjects(type); }
 		public T FindObject<T>(CriteriaOperator criteria) { return Session.FindObject<T>(criteria); }
+		/// <summary>This object space's copy of an object of another one: null when it is not saved.</summary>
+		public object GetObject(object obj) { return Session.GetObject(obj.GetType(), ((XPBaseObject)obj).Key); }
 		public EvaluatorContextDescriptor GetEvaluatorContextDescriptor(Type type) { return new EvaluatorContextDescriptor(); }
 		/// <summary>Reports a change made through an editor.</summary>
 		public void SetModified(object obj, string propertyName) {
