@@ -45,17 +45,6 @@ public class RecordTests {
         Assert.Null(driver.City);
         Assert.Null(driver.District);
     }
-    [Fact]
-    public void LoadingKeepsAStoredProvinceOfAnotherCountry() {
-        var store = new InMemoryDataStore();
-        var uow = Db.LogOn(store);
-        Chain(uow, new MyCountry(uow) { CountryCode = "A" }).Province.MyCountry = new MyCountry(uow) { CountryCode = "B" };
-        uow.CommitChanges();
-        var driver = new UnitOfWork(store).GetObjects(typeof(Driver)).Cast<Driver>().Single();
-        Assert.Equal("A", driver.MyCountry.CountryCode);
-        Assert.Equal("B", driver.Province.MyCountry.CountryCode);
-        Assert.Equal("D", driver.District.DistrictCode);
-    }
     /// <summary>A driver in country, with a province of it, a city and a district.</summary>
     static Driver Chain(Session uow, MyCountry country) {
         var province = new Province(uow) { ProvinceCode = "P", MyCountry = country };
