@@ -45,7 +45,7 @@ public class ConditionalFormattingTests {
 		app.Logon("administrator", "000000");
 		ObjectSpace objectSpace = app.CreateObjectSpace();
 		foreach(string name in new[] { "Truck", "Car" }) {
-			Vehicle vehicle = objectSpace.CreateObject<Vehicle>();
+			Vehicle vehicle = new Vehicle(objectSpace.Session);
 			vehicle.VehicleID = vehicle.VehicleName = name;
 			vehicle.PremiumAmount = name == "Truck" ? 200 : 50;
 		}
@@ -100,11 +100,11 @@ public class ConditionalFormattingTests {
 		WinApplication app = Setup();
 		AddRule(app.FindModelClass(typeof(Vehicle)).DefaultListView, criteria, 1, Color.Red);
 		ListView list = app.CreateListView(app.CreateObjectSpace(), typeof(Vehicle), true);
-		Vehicle truck = list.ObjectSpace.CreateObject<Vehicle>();
+		Vehicle truck = new Vehicle(list.ObjectSpace.Session);
 		truck.VehicleName = "Truck";
 		truck.PremiumAmount = 200.5;
 		truck.RenewalDate = new DateTime(2010, 5, 1);
-		truck.VehicleStatus = list.ObjectSpace.CreateObject<VehicleStatus>();
+		truck.VehicleStatus = new VehicleStatus(list.ObjectSpace.Session);
 		truck.VehicleStatus.VehicleStatusName = "In use";
 		if(fits == null)
 			Assert.Throws<FormatException>(() => new FormattingRuleManager(list));

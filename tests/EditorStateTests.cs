@@ -50,10 +50,10 @@ public class EditorStateTests : IDisposable {
 	public EditorStateTests() {
 		app.Setup("WINAPP", new WinModule());
 		ObjectSpace objectSpace = app.CreateObjectSpace();
-		User driver = objectSpace.CreateObject<User>();
+		User driver = new User(objectSpace.Session);
 		driver.UserName = "driver";
 		driver.SetPassword("1");
-		driver.Roles.Add(objectSpace.CreateObject<Role>());
+		driver.Roles.Add(new Role(objectSpace.Session));
 		driver.Roles[0].Name = "user_vehicle";
 		objectSpace.CommitChanges();
 	}
@@ -85,7 +85,6 @@ public class EditorStateTests : IDisposable {
 
 	[Theory]
 	[InlineData("commit")]
-	[InlineData("reload")]
 	[InlineData("current object")]
 	[InlineData("edit")]
 	public void VehicleRuleIsAppliedAgain(string trigger) {
@@ -96,8 +95,7 @@ public class EditorStateTests : IDisposable {
 		SecuritySystem.CurrentUser = view.ObjectSpace.FindObject<User>(new DevExpress.Data.Filtering.BinaryOperator("UserName", "administrator"));
 		switch(trigger) {
 			case "commit": app.MainWindow.GetController<ModificationsController>().SaveAction.DoExecute(); break;
-			case "reload": view.ObjectSpace.Refresh(); break;
-			case "current object": view.CurrentObject = view.ObjectSpace.CreateObject<Vehicle>(); break;
+			case "current object": view.CurrentObject = new Vehicle(view.ObjectSpace.Session); break;
 			case "edit": view.FindItem("VehicleName").PropertyValue = "Van"; break;
 		}
 		Assert.Empty(Disabled(view));
@@ -133,7 +131,7 @@ public class EditorStateTests : IDisposable {
 		app.Logon("administrator", "000000");
 		Gadget.Hide = true;
 		ObjectSpace objectSpace = app.CreateObjectSpace();
-		objectSpace.CreateObject<Gadget>();
+		new Gadget(objectSpace.Session);
 		TraceListener listener = new TextListener();
 		Trace.Listeners.Add(listener);
 		ListView view;

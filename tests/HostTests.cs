@@ -20,7 +20,7 @@ public class HostTests {
 		XafApplication app = new XafApplication();
 		app.Setup("WINAPP", new WINAPPModule());
 		Assert.Equal(new[] { typeof(SystemModule), typeof(BusinessClassLibraryCustomizationModule), typeof(WINAPPModule) }, app.Modules.Select(m => m.GetType()));
-		Assert.Contains(typeof(Vehicle), app.BusinessClasses);
+		Assert.NotNull(app.FindModelClass(typeof(Vehicle)));
 		Assert.Throws<UnauthorizedAccessException>(() => app.Logon("administrator", "wrong"));
 		app.Logon("administrator", "000000");
 		Assert.Equal("Administrators", ((User)SecuritySystem.CurrentUser).Roles.Single().Name);
@@ -77,9 +77,9 @@ public class HostTests {
 	public void CustomizationModuleHandsItsAssemblyToTheApplication() {
 		XafApplication with = new XafApplication();
 		with.Setup("X4", new BusinessClassLibraryCustomizationModule(typeof(Vehicle).Assembly));
-		Assert.Contains(typeof(Vehicle), with.BusinessClasses);
+		Assert.NotNull(with.FindModelClass(typeof(Vehicle)));
 		XafApplication without = new XafApplication();
 		without.Setup("X4", new BusinessClassLibraryCustomizationModule());
-		Assert.Empty(without.BusinessClasses);
+		Assert.Null(without.FindModelClass(typeof(Vehicle)));
 	}
 }

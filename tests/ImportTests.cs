@@ -12,8 +12,8 @@ public class ImportTests {
     static ListView VehiclesWithCategoryAndStatus(out XafApplication app) {
         app = WinApp.LogOn();
         var objectSpace = app.CreateObjectSpace();
-        objectSpace.CreateObject<MainCategory>().MainCategoryID = "M1";
-        objectSpace.CreateObject<VehicleStatus>().VehicleStatusID = "S1";
+        new MainCategory(objectSpace.Session).MainCategoryID = "M1";
+        new VehicleStatus(objectSpace.Session).VehicleStatusID = "S1";
         objectSpace.CommitChanges();
         return WinApp.Show(app, typeof(Vehicle));
     }
@@ -93,10 +93,10 @@ public class ImportTests {
     public void OnlyAUserWithTheImportRoleReachesTheFileDialog() {
         var app = WinApp.LogOn();
         var objectSpace = app.CreateObjectSpace();
-        var user = objectSpace.CreateObject<User>();
+        var user = new User(objectSpace.Session);
         user.UserName = "clerk";
         user.SetPassword("1");
-        var role = objectSpace.CreateObject<Role>();
+        var role = new Role(objectSpace.Session);
         role.Name = "IMPORT:Driver";
         user.Roles.Add(role);
         objectSpace.CommitChanges();

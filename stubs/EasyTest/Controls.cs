@@ -48,7 +48,7 @@ namespace DevExpress.ExpressApp.EasyTest {
 		}
 		void SetValue(object value) {
 			member.SetValue(target, value, null);
-			objectSpace.SetModified(target, member.Name);
+			objectSpace.SetModified();
 			if(commit) objectSpace.CommitChanges();
 		}
 	}

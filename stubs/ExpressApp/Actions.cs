@@ -11,7 +11,6 @@ namespace DevExpress.ExpressApp.Utils {
 	public class BoolList {
 		readonly Dictionary<string, bool> items = new Dictionary<string, bool>();
 		public bool this[string key] {
-			get { bool value; return !items.TryGetValue(key, out value) || value; }
 			set {
 				bool old = ResultValue;
 				items[key] = value;
@@ -25,7 +24,7 @@ namespace DevExpress.ExpressApp.Utils {
 }
 namespace DevExpress.ExpressApp.Actions {
 	public enum SingleChoiceActionItemType { ItemIsMode, ItemIsOperation }
-	public enum EmptyItemsBehavior { None, Disable, Deactivate }
+	public enum EmptyItemsBehavior { None }
 
 	public abstract class ActionBase : Component {
 		protected ActionBase(IContainer container) { if(container != null) container.Add(this); }
@@ -58,15 +57,10 @@ namespace DevExpress.ExpressApp.Actions {
 		}
 		protected void Fill(ActionBaseEventArgs args) {
 			View view = Controller.Frame == null ? null : Controller.Frame.View;
-			if(view != null) {
-				args.CurrentObject = view.CurrentObject;
-				args.SelectedObjects = view.SelectedObjects;
-			}
+			if(view != null) args.SelectedObjects = view.SelectedObjects;
 		}
 	}
 	public class ActionBaseEventArgs : EventArgs {
-		public ActionBase Action { get; internal set; }
-		public object CurrentObject { get; internal set; }
 		public IList SelectedObjects { get; internal set; }
 	}
 	public class SimpleActionExecuteEventArgs : ActionBaseEventArgs { }
@@ -77,15 +71,14 @@ namespace DevExpress.ExpressApp.Actions {
 		public event SimpleActionExecuteEventHandler Execute;
 		public void DoExecute() {
 			if(!Confirmed()) return;
-			SimpleActionExecuteEventArgs args = new SimpleActionExecuteEventArgs { Action = this };
+			SimpleActionExecuteEventArgs args = new SimpleActionExecuteEventArgs();
 			Fill(args);
 			if(Execute != null) Execute(this, args);
 		}
 	}
 	public class ChoiceActionItem {
 		public ChoiceActionItem() { }
-		public ChoiceActionItem(string caption, object data) { Id = Caption = caption; Data = data; }
-		public string Id { get; set; }
+		public ChoiceActionItem(string caption, object data) { Caption = caption; Data = data; }
 		public string Caption { get; set; }
 		public string ImageName { get; set; }
 		public object Data { get; set; }
@@ -107,7 +100,7 @@ namespace DevExpress.ExpressApp.Actions {
 		public void DoExecute(ChoiceActionItem item) {
 			if(!Confirmed()) return;
 			if(ItemType == SingleChoiceActionItemType.ItemIsMode) SelectedItem = item;
-			SingleChoiceActionExecuteEventArgs args = new SingleChoiceActionExecuteEventArgs { Action = this, SelectedChoiceActionItem = item };
+			SingleChoiceActionExecuteEventArgs args = new SingleChoiceActionExecuteEventArgs { SelectedChoiceActionItem = item };
 			Fill(args);
 			if(Execute != null) Execute(this, args);
 		}

@@ -35,7 +35,6 @@ namespace DevExpress.ExpressApp {
 		readonly InMemoryDataStore dataLayer = new InMemoryDataStore();
 		public string ApplicationName { get; set; }
 		public IList<ModuleBase> Modules { get { return modules; } }
-		public IList<Type> BusinessClasses { get { return businessClasses; } }
 		public IList<EditorDescriptor> EditorDescriptors { get { return editorDescriptors; } }
 		public IModelApplication Model { get; private set; }
 		public Window MainWindow { get; private set; }
@@ -152,14 +151,7 @@ namespace DevExpress.ExpressApp {
 			if(ViewShown != null) ViewShown(this, new ViewShownEventArgs(frame));
 		}
 	}
-	public class ObjectChangedEventArgs : EventArgs {
-		public ObjectChangedEventArgs(object obj, string propertyName) {
-			Object = obj;
-			PropertyName = propertyName;
-		}
-		public object Object { get; }
-		public string PropertyName { get; }
-	}
+	public class ObjectChangedEventArgs : EventArgs { }
 	public class XafTypesInfo {
 		public static XafTypesInfo Instance { get; } = new XafTypesInfo();
 	}
@@ -169,19 +161,19 @@ namespace DevExpress.ExpressApp {
 		public UnitOfWork Session { get; }
 		public bool IsDisposed { get; private set; }
 		public event EventHandler Committed;
+		// Nothing here refreshes an object space: these are never raised.
 		public event EventHandler<CancelEventArgs> Refreshing;
 		public event EventHandler Reloaded;
 		public event EventHandler<ObjectChangedEventArgs> ObjectChanged;
 		public object CreateObject(Type type) { return Activator.CreateInstance(type, Session); }
-		public T CreateObject<T>() { return (T)CreateObject(typeof(T)); }
 		public IList GetObjects(Type type) { return Session.GetObjects(type); }
 		public T FindObject<T>(CriteriaOperator criteria) { return Session.FindObject<T>(criteria); }
 		/// <summary>This object space's copy of an object of another one: null when it is not saved.</summary>
 		public object GetObject(object obj) { return Session.GetObject(obj.GetType(), ((XPBaseObject)obj).Key); }
 		public EvaluatorContextDescriptor GetEvaluatorContextDescriptor(Type type) { return new EvaluatorContextDescriptor(); }
 		/// <summary>Reports a change made through an editor.</summary>
-		public void SetModified(object obj, string propertyName) {
-			if(ObjectChanged != null) ObjectChanged(this, new ObjectChangedEventArgs(obj, propertyName));
+		public void SetModified() {
+			if(ObjectChanged != null) ObjectChanged(this, new ObjectChangedEventArgs());
 		}
 		public void Delete(IList objects) {
 			foreach(object obj in objects.Cast<object>().ToList()) Session.Delete(obj);
@@ -189,14 +181,6 @@ namespace DevExpress.ExpressApp {
 		public void CommitChanges() {
 			Session.CommitChanges();
 			if(Committed != null) Committed(this, EventArgs.Empty);
-		}
-		/// <summary>Drops the uncommitted changes and reads the objects again.</summary>
-		public void Refresh() {
-			CancelEventArgs args = new CancelEventArgs();
-			if(Refreshing != null) Refreshing(this, args);
-			if(args.Cancel) return;
-			Session.RollbackTransaction();
-			if(Reloaded != null) Reloaded(this, EventArgs.Empty);
 		}
 		public void Dispose() {
 			IsDisposed = true;

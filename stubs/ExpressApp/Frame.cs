@@ -7,8 +7,8 @@ using DevExpress.ExpressApp.Actions;
 using DevExpress.ExpressApp.Utils;
 
 namespace DevExpress.ExpressApp {
-	public enum Nesting { Any, Root, Nested }
-	public enum WindowType { Any, Main, Child }
+	public enum Nesting { Any, Root }
+	public enum WindowType { Any, Main }
 
 	public class ViewShownEventArgs : EventArgs {
 		public ViewShownEventArgs(Frame targetFrame) { TargetFrame = targetFrame; }
@@ -43,14 +43,12 @@ namespace DevExpress.ExpressApp {
 	}
 	public class Window : Frame {
 		public Window(XafApplication application, bool isMain, IEnumerable<Controller> controllers) : base(application, controllers) {
-			IsMain = isMain;
 			foreach(Controller controller in Controllers) {
 				WindowController windowController = controller as WindowController;
 				if(windowController != null) windowController.Active["Window"] = windowController.TargetWindowType == WindowType.Any || (windowController.TargetWindowType == WindowType.Main) == isMain;
 				controller.SetFrame(this);
 			}
 		}
-		public bool IsMain { get; }
 	}
 	public abstract class Controller : Component {
 		bool activated;

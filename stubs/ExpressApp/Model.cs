@@ -19,24 +19,17 @@ namespace DevExpress.ExpressApp.DC {
 	}
 	public interface ITypeInfo {
 		Type Type { get; }
-		string Name { get; }
 	}
 	class TypeInfo : ITypeInfo {
 		public TypeInfo(Type type) { Type = type; }
 		public Type Type { get; }
-		public string Name { get { return Type.Name; } }
 	}
 }
 namespace DevExpress.ExpressApp.Model {
 	public interface IModelNode {
 		string Id { get; }
-		IModelNode Parent { get; }
-		IModelApplication Application { get; }
 	}
-	public interface IModelList<T> : IEnumerable<T> {
-		int Count { get; }
-		T this[int index] { get; }
-	}
+	public interface IModelList<T> : IEnumerable<T> { }
 	public interface IModelApplication : IModelNode {
 		string Title { get; set; }
 		IModelBOModel BOModel { get; }
@@ -77,33 +70,28 @@ namespace DevExpress.ExpressApp.Model {
 	}
 	[AttributeUsage(AttributeTargets.Property)]
 	public class ModelBrowsableAttribute : Attribute {
-		public ModelBrowsableAttribute(Type visibilityCalculatorType) { VisibilityCalculatorType = visibilityCalculatorType; }
-		public Type VisibilityCalculatorType { get; }
+		public ModelBrowsableAttribute(Type visibilityCalculatorType) { }
 	}
 	[AttributeUsage(AttributeTargets.Interface)]
 	public class ModelPersistentNameAttribute : Attribute {
-		public ModelPersistentNameAttribute(string name) { Name = name; }
-		public string Name { get; }
+		public ModelPersistentNameAttribute(string name) { }
 	}
 	[AttributeUsage(AttributeTargets.Interface)]
 	public class KeyPropertyAttribute : Attribute {
-		public KeyPropertyAttribute(string name) { Name = name; }
-		public string Name { get; }
+		public KeyPropertyAttribute(string name) { }
 	}
 	[AttributeUsage(AttributeTargets.Interface)]
 	public class DisplayPropertyAttribute : Attribute {
-		public DisplayPropertyAttribute(string name) { Name = name; }
-		public string Name { get; }
+		public DisplayPropertyAttribute(string name) { }
 	}
 	[AttributeUsage(AttributeTargets.Property)]
 	public class RequiredAttribute : Attribute { }
 
 	public class ModelInterfaceExtenders {
 		readonly Dictionary<Type, List<Type>> extenders = new Dictionary<Type, List<Type>>();
-		public void Add<TTarget, TExtension>() { Add(typeof(TTarget), typeof(TExtension)); }
-		public void Add(Type target, Type extension) {
-			if(!extenders.ContainsKey(target)) extenders[target] = new List<Type>();
-			extenders[target].Add(extension);
+		public void Add<TTarget, TExtension>() {
+			if(!extenders.ContainsKey(typeof(TTarget))) extenders[typeof(TTarget)] = new List<Type>();
+			extenders[typeof(TTarget)].Add(typeof(TExtension));
 		}
 		public IEnumerable<Type> GetInterfaceExtenders(Type target) {
 			List<Type> list;
@@ -115,11 +103,6 @@ namespace DevExpress.ExpressApp.Model {
 		public static T AddNode<T>(this IModelNode node, string id) where T : IModelNode {
 			return (T)ModelNode.Of(node).AddNode(typeof(T), id);
 		}
-		public static IModelNode GetNode(this IModelNode node, string id) {
-			foreach(ModelNode child in ModelNode.Of(node).children)
-				if(child.values["Id"] as string == id) return (IModelNode)child.proxy;
-			return null;
-		}
 	}
 	/// <summary>One node of the model: a proxy answering for its kind and the kind's extenders.</summary>
 	class ModelNode : RealProxy, IRemotingTypeInfo {
@@ -127,7 +110,7 @@ namespace DevExpress.ExpressApp.Model {
 		internal readonly List<ModelNode> children = new List<ModelNode>();
 		internal readonly object proxy;
 		readonly Type kind;
-		readonly ModelNode parent, root;
+		readonly ModelNode root;
 		readonly ModelInterfaceExtenders extenders;
 		readonly IList<Type> domainLogic;
 		List<Type> interfaces;
@@ -137,7 +120,6 @@ namespace DevExpress.ExpressApp.Model {
 		}
 		ModelNode(Type kind, ModelNode parent, string id) : base(typeof(IModelNode)) {
 			this.kind = kind;
-			this.parent = parent;
 			root = parent == null ? this : parent.root;
 			values["Id"] = id;
 			proxy = GetTransparentProxy();
@@ -181,10 +163,6 @@ namespace DevExpress.ExpressApp.Model {
 				case "GetEnumerator":
 					Type itemType = method.DeclaringType.IsGenericType ? method.DeclaringType.GetGenericArguments()[0] : typeof(object);
 					return typeof(ModelNode).GetMethod("Enumerate", BindingFlags.NonPublic | BindingFlags.Static).MakeGenericMethod(itemType).Invoke(null, new object[] { children });
-				case "get_Count": return children.Count;
-				case "get_Item": return children[(int)args[0]].proxy;
-				case "get_Parent": return parent == null ? null : parent.proxy;
-				case "get_Application": return root.proxy;
 			}
 			if(name.StartsWith("set_")) {
 				values[name.Substring(4)] = args[0];

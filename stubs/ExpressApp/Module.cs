@@ -54,10 +54,8 @@ namespace DevExpress.ExpressApp.Updating {
     public class ModuleUpdater {
         public ModuleUpdater(Session session, Version currentDBVersion) {
             Session = session;
-            CurrentDBVersion = currentDBVersion;
         }
         public Session Session { get; }
-        public Version CurrentDBVersion { get; }
         public virtual void UpdateDatabaseAfterUpdateSchema() {
         }
     }

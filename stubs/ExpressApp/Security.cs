@@ -10,7 +10,7 @@ namespace DevExpress.ExpressApp {
 
 namespace DevExpress.ExpressApp.Security {
     [Flags]
-    public enum ObjectAccess { NoAccess = 0, Read = 1, Write = 2, Create = 4, Delete = 8, Navigate = 16 }
+    public enum ObjectAccess { Read = 1, Write = 2, Create = 4, Delete = 8, Navigate = 16 }
     public enum ObjectAccessModifier { Allow, Deny }
     public enum ModelAccessModifier { Allow, Deny }
     public class ObjectAccessPermission {

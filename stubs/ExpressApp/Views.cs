@@ -61,10 +61,9 @@ namespace DevExpress.ExpressApp {
 			: base(model, collectionSource.ObjectSpace, isRoot) {
 			CollectionSource = collectionSource;
 			Editor = editor;
-			ObjectSpace.Committed += ObjectSpace_Changed;
-			ObjectSpace.Reloaded += ObjectSpace_Changed;
+			ObjectSpace.Committed += ObjectSpace_Committed;
 		}
-		void ObjectSpace_Changed(object sender, EventArgs e) { Editor.DataSource = CollectionSource.List; }
+		void ObjectSpace_Committed(object sender, EventArgs e) { Editor.DataSource = CollectionSource.List; }
 		public CollectionSourceBase CollectionSource { get; }
 		public ListEditor Editor {
 			get { return editor; }
@@ -170,12 +169,8 @@ namespace DevExpress.ExpressApp.Editors {
 		public virtual object CreateControls() { return Control; }
 	}
 	public abstract class ViewItem {
-		protected ViewItem(Type objectType, string id) {
-			ObjectType = objectType;
-			Id = id;
-		}
+		protected ViewItem(string id) { Id = id; }
 		public string Id { get; }
-		public Type ObjectType { get; }
 		public View View { get; internal set; }
 		public object Control { get; protected set; }
 		public virtual object CurrentObject { get; set; }
@@ -192,7 +187,7 @@ namespace DevExpress.ExpressApp.Editors {
 	}
 	/// <summary>Edits one property of the current object: the plain editor for every member.</summary>
 	public class PropertyEditor : ViewItem {
-		public PropertyEditor(Type objectType, IModelMemberViewItem model) : base(objectType, model.PropertyName) {
+		public PropertyEditor(Type objectType, IModelMemberViewItem model) : base(model.PropertyName) {
 			Model = model;
 			MemberInfo = objectType.GetProperty(model.PropertyName);
 		}
@@ -205,7 +200,7 @@ namespace DevExpress.ExpressApp.Editors {
 			get { return CurrentObject == null ? null : MemberInfo.GetValue(CurrentObject, null); }
 			set {
 				MemberInfo.SetValue(CurrentObject, value, null);
-				View.ObjectSpace.SetModified(CurrentObject, PropertyName);
+				View.ObjectSpace.SetModified();
 			}
 		}
 	}

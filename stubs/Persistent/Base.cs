@@ -35,9 +35,7 @@ namespace DevExpress.Persistent.Base {
     [AttributeUsage(AttributeTargets.All)]
     public class ImageNameAttribute : Attribute {
         public ImageNameAttribute(string imageName) {
-            ImageName = imageName;
         }
-        public string ImageName { get; }
     }
     public enum ImageEditorMode { PictureEdit }
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]

@@ -33,7 +33,7 @@ namespace DevExpress.Xpo {
         protected internal virtual void OnLoaded() {
         }
         public void Save() {
-            Session.Save(this);
+            Session.MarkChanged(this);
         }
         protected void OnChanged(string propertyName) {
             if (!IsLoading) {

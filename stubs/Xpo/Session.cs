@@ -19,8 +19,8 @@ namespace DevExpress.Xpo.DB {
 
 namespace DevExpress.Xpo {
     /// <summary>
-    /// Keeps one instance per stored row it has read. A plain session writes an object when it is
-    /// saved and deletes at once; a UnitOfWork does both at CommitChanges.
+    /// Keeps one instance per stored row it has read; saved and deleted objects are written at
+    /// the UnitOfWork's CommitChanges.
     /// </summary>
     public class Session {
         internal readonly List<XPBaseObject> Objects = new List<XPBaseObject>();
@@ -32,7 +32,6 @@ namespace DevExpress.Xpo {
             DataLayer = dataLayer;
         }
         public InMemoryDataStore DataLayer { get; }
-        internal virtual bool InTransaction { get { return false; } }
 
         public T FindObject<T>(CriteriaOperator criteria) {
             return GetObjects(typeof(T)).Cast<T>().FirstOrDefault(o => Equals(criteria.Evaluate(o), true));
@@ -65,21 +64,6 @@ namespace DevExpress.Xpo {
             if (!obj.IsNew) {
                 Deleted.Add(obj);
             }
-            if (!InTransaction) {
-                Flush(new List<XPBaseObject>());
-            }
-        }
-        /// <summary>Reads the object's stored row again; association collections are rebuilt on next use.</summary>
-        public void Reload(object theObject) {
-            var obj = (XPBaseObject)theObject;
-            Dictionary<object, Dictionary<string, object>> table;
-            Dictionary<string, object> row;
-            if (DataLayer.Tables.TryGetValue(obj.GetType(), out table) && table.TryGetValue(obj.Key, out row)) {
-                Fill(obj, row);
-            }
-        }
-        internal virtual void Save(XPBaseObject obj) {
-            Flush(new List<XPBaseObject> { obj });
         }
         internal void MarkChanged(XPBaseObject obj) {
             if (!ToSave.Contains(obj) && Objects.Contains(obj)) {
@@ -149,7 +133,6 @@ namespace DevExpress.Xpo {
         }
         /// <summary>Sets the members from the row (properties through their setters), with IsLoading true, then calls OnLoaded.</summary>
         void Fill(XPBaseObject obj, Dictionary<string, object> row) {
-            obj.Collections.Clear();
             obj.IsLoading = true;
             try {
                 foreach (var m in PersistentMembers(obj.GetType()).Where(m => row.ContainsKey(m.Name))) {
@@ -179,22 +162,8 @@ namespace DevExpress.Xpo {
     public class UnitOfWork : Session {
         public UnitOfWork(InMemoryDataStore dataLayer) : base(dataLayer) {
         }
-        internal override bool InTransaction { get { return true; } }
-        internal override void Save(XPBaseObject obj) {
-            MarkChanged(obj);
-        }
         public void CommitChanges() {
             Flush(ToSave);
-        }
-        /// <summary>Drops the new objects and the changes, brings the deleted ones back, and reads every object again.</summary>
-        public void RollbackTransaction() {
-            Objects.RemoveAll(o => o.IsNew);
-            Objects.AddRange(Deleted);
-            Deleted.Clear();
-            ToSave.Clear();
-            foreach (var obj in Objects.ToList()) {
-                Reload(obj);
-            }
         }
     }
 }

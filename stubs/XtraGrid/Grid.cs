@@ -9,10 +9,8 @@ using DevExpress.XtraGrid.Views.Grid;
 namespace DevExpress.XtraGrid {
 	public class GridControl : Control {
 		public GridControl(GridView mainView) {
-			MainView = mainView;
 			mainView.GridControl = this;
 		}
-		public GridView MainView { get; }
 	}
 }
 namespace DevExpress.XtraGrid.Columns {

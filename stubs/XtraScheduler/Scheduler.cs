@@ -1,7 +1,7 @@
 // Stand-in for DevExpress.XtraScheduler: the scheduler types the scheduler module names as property and
 // return types only.
 namespace DevExpress.XtraScheduler {
-	public enum SchedulerViewType { Day, Week, Month, Timeline, WorkWeek }
+	public enum SchedulerViewType { }
 	public class SchedulerStorageBase { }
 	public class AppointmentStorageBase { }
 	public class AppointmentMappingInfo { }
