@@ -96,7 +96,7 @@ public class EditorStateTests : IDisposable {
 		switch(trigger) {
 			case "commit": app.MainWindow.GetController<ModificationsController>().SaveAction.DoExecute(); break;
 			case "current object": view.CurrentObject = new Vehicle(view.ObjectSpace.Session); break;
-			case "edit": view.FindItem("VehicleName").PropertyValue = "Van"; break;
+			case "edit": view.ObjectSpace.SetModified(); break;
 		}
 		Assert.Empty(Disabled(view));
 	}

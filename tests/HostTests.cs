@@ -30,7 +30,7 @@ public class HostTests {
 		Assert.Equal(new[] { "VehicleID", "VehicleName", "VIN", "VehiclePhoto" }, ((IModelListView)list.Model).Columns.Select(c => c.PropertyName));
 		app.MainWindow.GetController<NewObjectViewController>().NewObjectAction.DoExecute();
 		DetailView detail = (DetailView)app.MainWindow.View;
-		detail.FindItem("VehicleID").PropertyValue = "V1";
+		((Vehicle)detail.CurrentObject).VehicleID = "V1";
 		app.MainWindow.GetController<ModificationsController>().SaveAction.DoExecute();
 		app.MainWindow.GetController<CloseWindowController>().CloseAction.DoExecute();
 		list = (ListView)app.MainWindow.View;

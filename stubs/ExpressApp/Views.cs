@@ -196,13 +196,7 @@ namespace DevExpress.ExpressApp.Editors {
 		public string PropertyName { get { return Model.PropertyName; } }
 		public string Caption { get { return Model.Caption; } }
 		public BoolList AllowEdit { get; } = new BoolList();
-		public object PropertyValue {
-			get { return CurrentObject == null ? null : MemberInfo.GetValue(CurrentObject, null); }
-			set {
-				MemberInfo.SetValue(CurrentObject, value, null);
-				View.ObjectSpace.SetModified();
-			}
-		}
+		public object PropertyValue { get { return CurrentObject == null ? null : MemberInfo.GetValue(CurrentObject, null); } }
 	}
 	/// <summary>A collection property shown as a nested list view.</summary>
 	public class ListPropertyEditor : PropertyEditor {

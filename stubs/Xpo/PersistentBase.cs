@@ -111,7 +111,6 @@ namespace DevExpress.Xpo {
         internal PropertyInfo Partner;
 
         public int Count { get { return Items.Count; } }
-        public object this[int index] { get { return Items[index]; } }
         /// <summary>Sets the object's reference to the owner, or adds it to the owner's own list once.</summary>
         public int Add(object newObject) {
             if (Partner != null) {
@@ -127,7 +126,7 @@ namespace DevExpress.Xpo {
         }
     }
     public class XPCollection<T> : XPCollection, IEnumerable<T> where T : class {
-        public new T this[int index] { get { return (T)Items[index]; } }
+        public T this[int index] { get { return (T)Items[index]; } }
         public new IEnumerator<T> GetEnumerator() {
             return Items.Cast<T>().GetEnumerator();
         }
