@@ -1,7 +1,6 @@
 using System.IO;
 using System.Linq;
 using DevExpress.ExpressApp.Editors;
-using DevExpress.ExpressApp.Model;
 using WINAPP.Module;
 using WINAPP.Module.Win;
 using Xunit;

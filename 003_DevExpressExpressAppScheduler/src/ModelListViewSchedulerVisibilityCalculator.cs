@@ -1,4 +1,3 @@
-using System;
 using DevExpress.ExpressApp.Model;
 
 namespace DevExpress.ExpressApp.Scheduler {

@@ -2,7 +2,6 @@
 // answers for its own interface and every interface registered for it through ModelInterfaceExtenders; values
 // live in a dictionary per node, unset ones come from DomainLogic Get_ methods or [DefaultValue].
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Reflection;

@@ -1,7 +1,6 @@
 // Stand-in for DevExpress.ExpressApp.Win.Editors: GridListEditor, the list editor showing a grid with one column
 // per visible member of the list view's model, and its XafGridColumn.
 using System;
-using System.Linq;
 using DevExpress.ExpressApp.Editors;
 using DevExpress.ExpressApp.Model;
 using DevExpress.Persistent.Base;
