@@ -116,6 +116,5 @@ namespace DevExpress.ExpressApp {
 	}
 	public abstract class WindowController : Controller {
 		public WindowType TargetWindowType { get; set; }
-		public Window Window { get { return Frame as Window; } }
 	}
 }

@@ -172,7 +172,6 @@ namespace DevExpress.ExpressApp.Editors {
 		protected ViewItem(string id) { Id = id; }
 		public string Id { get; }
 		public View View { get; internal set; }
-		public object Control { get; protected set; }
 		public virtual object CurrentObject { get; set; }
 		public virtual void CreateControl() { }
 	}

@@ -40,9 +40,8 @@ namespace DevExpress.XtraLayout {
 		public TabbedGroup() { TabPages = new BaseItemCollection(page => ((LayoutGroup)page).ParentTabbedGroup = this); }
 		public BaseItemCollection TabPages { get; }
 	}
-	/// <summary>Shows one control; without its content the item keeps its place.</summary>
+	/// <summary>Shows one editor; without its content the item keeps its place.</summary>
 	public class LayoutControlItem : BaseLayoutItem {
-		public Control Control { get; set; }
 		public bool ContentVisible { get; set; } = true;
 	}
 }

@@ -27,7 +27,7 @@ namespace DevExpress.ExpressApp.Win.Layout {
 			TabbedGroup tabs = new TabbedGroup { Name = "Tabs" };
 			Container.Root.Items.Add(editors);
 			foreach(ViewItem item in items) {
-				LayoutControlItem layoutItem = new LayoutControlItem { Name = item.Id, Control = item.Control as System.Windows.Forms.Control };
+				LayoutControlItem layoutItem = new LayoutControlItem { Name = item.Id };
 				if(item is ListPropertyEditor) {
 					LayoutGroup page = new LayoutGroup { Name = item.Id };
 					tabs.TabPages.Add(page);
