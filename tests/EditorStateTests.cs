@@ -85,6 +85,7 @@ public class EditorStateTests : IDisposable {
 
 	[Theory]
 	[InlineData("commit")]
+	[InlineData("reload")]
 	[InlineData("current object")]
 	[InlineData("edit")]
 	public void VehicleRuleIsAppliedAgain(string trigger) {
@@ -95,6 +96,7 @@ public class EditorStateTests : IDisposable {
 		SecuritySystem.CurrentUser = view.ObjectSpace.FindObject<User>(new DevExpress.Data.Filtering.BinaryOperator("UserName", "administrator"));
 		switch(trigger) {
 			case "commit": app.MainWindow.GetController<ModificationsController>().SaveAction.DoExecute(); break;
+			case "reload": app.MainWindow.GetController<ModificationsController>().RefreshAction.DoExecute(); break;
 			case "current object": view.CurrentObject = new Vehicle(view.ObjectSpace.Session); break;
 			case "edit": view.ObjectSpace.SetModified(); break;
 		}

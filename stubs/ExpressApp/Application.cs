@@ -161,7 +161,6 @@ namespace DevExpress.ExpressApp {
 		public UnitOfWork Session { get; }
 		public bool IsDisposed { get; private set; }
 		public event EventHandler Committed;
-		// Nothing here refreshes an object space: these are never raised.
 		public event EventHandler<CancelEventArgs> Refreshing;
 		public event EventHandler Reloaded;
 		public event EventHandler<ObjectChangedEventArgs> ObjectChanged;
@@ -181,6 +180,14 @@ namespace DevExpress.ExpressApp {
 		public void CommitChanges() {
 			Session.CommitChanges();
 			if(Committed != null) Committed(this, EventArgs.Empty);
+		}
+		/// <summary>Drops the uncommitted changes and reads the objects again.</summary>
+		public void Refresh() {
+			CancelEventArgs args = new CancelEventArgs();
+			if(Refreshing != null) Refreshing(this, args);
+			if(args.Cancel) return;
+			Session.RollbackTransaction();
+			if(Reloaded != null) Reloaded(this, EventArgs.Empty);
 		}
 		public void Dispose() {
 			IsDisposed = true;

@@ -46,8 +46,11 @@ namespace DevExpress.ExpressApp.SystemModule {
 			TargetViewType = ViewType.DetailView;
 			SaveAction = new SimpleAction(this, "Save");
 			SaveAction.Execute += (s, e) => View.ObjectSpace.CommitChanges();
+			RefreshAction = new SimpleAction(this, "Refresh");
+			RefreshAction.Execute += (s, e) => View.ObjectSpace.Refresh();
 		}
 		public SimpleAction SaveAction { get; }
+		public SimpleAction RefreshAction { get; }
 	}
 	/// <summary>Deletes the selected objects and commits; a deleted detail view's object closes the view.</summary>
 	public class DeleteObjectsViewController : ViewController {

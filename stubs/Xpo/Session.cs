@@ -65,6 +65,15 @@ namespace DevExpress.Xpo {
                 Deleted.Add(obj);
             }
         }
+        /// <summary>Reads the object's stored row again; association collections are rebuilt on next use.</summary>
+        public void Reload(object theObject) {
+            var obj = (XPBaseObject)theObject;
+            Dictionary<object, Dictionary<string, object>> table;
+            Dictionary<string, object> row;
+            if (DataLayer.Tables.TryGetValue(obj.GetType(), out table) && table.TryGetValue(obj.Key, out row)) {
+                Fill(obj, row);
+            }
+        }
         internal void MarkChanged(XPBaseObject obj) {
             if (!ToSave.Contains(obj) && Objects.Contains(obj)) {
                 ToSave.Add(obj);
@@ -133,6 +142,7 @@ namespace DevExpress.Xpo {
         }
         /// <summary>Sets the members from the row (properties through their setters), with IsLoading true, then calls OnLoaded.</summary>
         void Fill(XPBaseObject obj, Dictionary<string, object> row) {
+            obj.Collections.Clear();
             obj.IsLoading = true;
             try {
                 foreach (var m in PersistentMembers(obj.GetType()).Where(m => row.ContainsKey(m.Name))) {
@@ -164,6 +174,16 @@ namespace DevExpress.Xpo {
         }
         public void CommitChanges() {
             Flush(ToSave);
+        }
+        /// <summary>Drops the new objects and the changes, brings the deleted ones back, and reads every object again.</summary>
+        public void RollbackTransaction() {
+            Objects.RemoveAll(o => o.IsNew);
+            Objects.AddRange(Deleted);
+            Deleted.Clear();
+            ToSave.Clear();
+            foreach (var obj in Objects.ToList()) {
+                Reload(obj);
+            }
         }
     }
 }
