@@ -27,11 +27,9 @@ namespace DevExpress.ExpressApp.ConditionalEditorState {
         public const string SettingFocusedRow = "SettingFocusedRow";
     }
     /// <summary>
-    /// Hides the list view columns of the properties an active Hidden rule names, and shows them
-    /// again when no rule hides them. A platform finds and hides its columns.
+    /// Active only on views of an object type that has rules; ready once the view's control exists.
     /// </summary>
-    public abstract class EditorStateCustomizationListViewControllerBase : ViewController<ListView> {
-        public ListEditor ListEditor { get { return View == null ? null : View.Editor; } }
+    public abstract class EditorStateCustomizationViewControllerBase<TView> : ViewController<TView> where TView : View {
         public bool IsReady { get { return Active && View != null && View.Control != null; } }
         protected override void OnViewChanging(View view) {
             base.OnViewChanging(view);
@@ -40,6 +38,13 @@ namespace DevExpress.ExpressApp.ConditionalEditorState {
         protected virtual void UpdateControllerActivity(View view) {
             Active["NeedsCustomization"] = EditorStateRuleManager.NeedsCustomization(view);
         }
+    }
+    /// <summary>
+    /// Hides the list view columns of the properties an active Hidden rule names, and shows them
+    /// again when no rule hides them. A platform finds and hides its columns.
+    /// </summary>
+    public abstract class EditorStateCustomizationListViewControllerBase : EditorStateCustomizationViewControllerBase<ListView> {
+        public ListEditor ListEditor { get { return View == null ? null : View.Editor; } }
         public virtual void ForceCustomization(string context) {
             if(!IsReady) return;
             HashSet<string> properties = new HashSet<string>(), hidden = new HashSet<string>();
@@ -66,19 +71,11 @@ namespace DevExpress.ExpressApp.ConditionalEditorState {
     /// Makes the detail view editors of the properties an active Disabled rule names read-only and
     /// hides the layout items of those an active Hidden rule names; a platform hides its layout items.
     /// </summary>
-    public abstract class EditorStateCustomizationDetailViewControllerBase : ViewController<DetailView> {
+    public abstract class EditorStateCustomizationDetailViewControllerBase : EditorStateCustomizationViewControllerBase<DetailView> {
         readonly Dictionary<string, object> infoToLayoutMap = new Dictionary<string, object>();
         readonly HashSet<object> hiddenByRules = new HashSet<object>();
         public LayoutManager LayoutManager { get { return View == null ? null : View.LayoutManager; } }
-        public bool IsReady { get { return Active && View != null && View.Control != null; } }
         public HideEditorMode HideEditorMode { get; set; }
-        protected override void OnViewChanging(View view) {
-            base.OnViewChanging(view);
-            UpdateControllerActivity(view);
-        }
-        protected virtual void UpdateControllerActivity(View view) {
-            Active["NeedsCustomization"] = EditorStateRuleManager.NeedsCustomization(view);
-        }
         /// <summary>Applies every rule of the view's class in turn, each to its properties.</summary>
         public virtual void ForceCustomization(string context) {
             if(!IsReady) return;
