@@ -67,6 +67,7 @@ namespace WINAPP.Module
                 if (remarks == value)
                     return;
                 remarks = value;
+                OnChanged("Remarks");
             }
         }
         #endregion
