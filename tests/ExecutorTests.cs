@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Text;
 using System.Xml.Linq;
+using DevExpress.EasyTest.Framework;
 using Xunit;
 
 static class Executor {
@@ -52,5 +54,9 @@ public class ExecutorTests {
         Assert.Contains("Executing Navigation(Vehicle)", applicationLog);
         Assert.DoesNotContain("before the run", applicationLog);
         Assert.Contains("ActionCommand.Execute", File.ReadAllText(Path.Combine(dir, "T_Plain_View.TestExecutor.log")));
+        // Tracing after the log is fetched goes on at its end.
+        string fetched = Encoding.UTF8.GetString(((MemoryStream)EasyTestLogTraceListener.GetTestExecutorLog().applicationViewStream).ToArray());
+        new EasyTestLogTraceListener().WriteLine("after the fetch");
+        Assert.Equal(fetched + "after the fetch" + Environment.NewLine, new StreamReader(EasyTestLogTraceListener.GetTestExecutorLog().applicationViewStream).ReadToEnd());
     }
 }

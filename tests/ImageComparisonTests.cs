@@ -29,5 +29,9 @@ public class ImageComparisonTests {
         Assert.False(areEqual);
         Assert.Equal(Color.White.ToArgb(), mask.GetPixel(2, 1).ToArgb());
         Assert.Equal(Color.Black.ToArgb(), mask.GetPixel(0, 0).ToArgb());
+        // A screenshot of another size differs: the pixels it lacks are marked.
+        Bitmap cropped = Image(0).Clone(new Rectangle(0, 0, 3, 3), Image(0).PixelFormat);
+        Assert.Equal(Color.Red.ToArgb(), ((Bitmap)ImageHelper.CompareImage(Image(0), cropped)).GetPixel(3, 0).ToArgb());
+        Assert.NotNull(ImageHelper.CompareImage(cropped, Image(0)));
     }
 }

@@ -24,6 +24,7 @@ public class OptionsTests {
     [InlineData(null, null, @"C:\bin")]
     [InlineData("Web", null, @"D:\bin")]
     [InlineData("Web", "Root=E:;Bin=F:", @"F:")]
+    [InlineData("Web", "Bin=F:&G", @"F:&G")]
     public void AliasesFollowProfileAndOverrides(string profile, string overrides, string bin) {
         Environment.SetEnvironmentVariable("EASYTEST_OPTIONS_TEST", "Adapter");
         Options options = Options.LoadOptions(new MemoryStream(Encoding.UTF8.GetBytes(Config)), profile, overrides);

@@ -59,12 +59,16 @@ namespace DevExpress.EasyTest.Framework {
 		bool IsDeviceExists(string deviceName) {
 			SqlConnection connection = new SqlConnection(GetConnectionString());
 			connection.Open();
-			SqlCommand command = new SqlCommand("select 1 from dbo.sysdevices where name = @deviceName", connection);
-			command.Parameters.AddWithValue("@deviceName", deviceName);
-			object count = command.ExecuteScalar();
-			if(count != null && (int)count == 1)
-				return true;
-			return false;
+			try {
+				SqlCommand command = new SqlCommand("select 1 from dbo.sysdevices where name = @deviceName", connection);
+				command.Parameters.AddWithValue("@deviceName", deviceName);
+				object count = command.ExecuteScalar();
+				if(count != null && (int)count == 1)
+					return true;
+				return false;
+			} finally {
+				connection.Close();
+			}
 		}
 		/// <summary>
 		/// An existing device with this name is dropped and re-added, so it always points at the
@@ -165,9 +169,14 @@ namespace DevExpress.EasyTest.Framework {
 		protected override void InternalRestore() {
 			string databaseLogicalName = "", logLogicalName = "";
 			SqlConnection connection = new SqlConnection(GetConnectionString());
+			string databaseGeneralPath;
 			connection.Open();
-			GetLogicalNames(connection, ref databaseLogicalName, ref logLogicalName);
-			string databaseGeneralPath = GetDatabaseGeneralPath(connection);
+			try {
+				GetLogicalNames(connection, ref databaseLogicalName, ref logLogicalName);
+				databaseGeneralPath = GetDatabaseGeneralPath(connection);
+			} finally {
+				connection.Close();
+			}
 			// "replace" overwrites any database of that name. "file = 1" takes the first backup
 			// set. Files go to the instance data folder, so DBName "Test" gives Test.mdf and
 			// Test_log.ldf.

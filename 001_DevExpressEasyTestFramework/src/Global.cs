@@ -226,7 +226,7 @@ namespace DevExpress.EasyTest.Framework {
 		public String GetParamValue(String name) {
 			name.ToLower();
 			string ret = FindParamValue(name);
-			if(!attributes.ContainsKey(name))
+			if(attributes == null || !attributes.ContainsKey(name))
 				throw new EasyTestException(String.Format("Cannot retrieve the '{0}' attribute's value for the '{1}' application", name, this.Name));
 			return ret;
 		}
@@ -389,8 +389,10 @@ namespace DevExpress.EasyTest.Framework {
 			this.overrides = overrides;
 			this.aliasesOverrides = new Dictionary<string, string>();
 			if(overrides != null) {
-				foreach(string s in overrides.Split(';')) {
-					aliasesOverrides.Add(s.Split('=')[0], s.Split('=')[1]);
+				foreach(string s in overrides.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries)) {
+					string[] pair = s.Split(new char[] { '=' }, 2);
+					if(pair.Length == 2)
+						aliasesOverrides.Add(pair[0], pair[1]);
 				}
 			}
 		}
@@ -406,7 +408,7 @@ namespace DevExpress.EasyTest.Framework {
 			string str = sr.ReadToEnd();
 			RemoveAliases(aliases, profileName);
 			foreach(TestAlias alias in aliases) {
-				str = str.Replace("[" + alias.Name + "]", alias.Value.Replace("\"", "&quot;"));
+				str = str.Replace("[" + alias.Name + "]", System.Security.SecurityElement.Escape(alias.Value));
 			}
 			MemoryStream m = new MemoryStream();
 			StreamWriter s = new StreamWriter(m, sr.CurrentEncoding);

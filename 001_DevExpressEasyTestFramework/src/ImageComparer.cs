@@ -20,14 +20,20 @@ namespace DevExpress.EasyTest.Framework
             this.limit = limit;
         }
         public Bitmap GetImagesDiffs(Image img1, Image img2, out bool areEqual) {
-            areEqual = true;
+            // Images of different sizes never match.
+            areEqual = img1.Size == img2.Size;
             Bitmap bmp1 = new Bitmap(img1);
             Bitmap bmp2 = new Bitmap(img2);
-            // Sizes come from the first image, so a smaller second image makes GetPixel throw.
+            // Sizes come from the first image; a pixel that the second image lacks counts as
+            // different.
             Bitmap bmdiff = new Bitmap(img1.Width, img1.Height);
             for(int i = 0; i < img1.Width; ++i) {
                 for(int j = 0; j < img1.Height; ++j) {
                     int r, g, b, d;
+                    if(i >= bmp2.Width || j >= bmp2.Height) {
+                        bmdiff.SetPixel(i, j, Color.White);
+                        continue;
+                    }
                     r = bmp1.GetPixel(i, j).R - bmp2.GetPixel(i, j).R;
                     g = bmp1.GetPixel(i, j).G - bmp2.GetPixel(i, j).G;
                     b = bmp1.GetPixel(i, j).B - bmp2.GetPixel(i, j).B;

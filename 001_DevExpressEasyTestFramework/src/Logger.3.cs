@@ -118,12 +118,12 @@ namespace DevExpress.EasyTest.Framework {
 			appView.fileExtension = "TestExecutor.log";
 			appView.applicationViewStream = LogStream;
 			if(appView.applicationViewStream != null) {
-				// An empty log is reported as no stream; otherwise the stream is rewound so the
-				// reader starts at the beginning.
+				// An empty log is reported as no stream; otherwise the reader gets a copy of the log so
+				// far, so tracing goes on at the end of the log.
 				if(appView.applicationViewStream.Length == 0)
 					appView.applicationViewStream = null;
 				else
-					appView.applicationViewStream.Position = 0;
+					appView.applicationViewStream = new MemoryStream(stream.ToArray());
 			}
 			return appView;
 		}
