@@ -130,15 +130,17 @@ namespace DevExpress.ExpressApp.ConditionalEditorState.Win {
 			View.ObjectSpace.Reloaded -= new EventHandler(ObjectSpace_Reloaded);
 			View.CurrentObjectChanged -= new EventHandler(View_CurrentObjectChanged);
 			View.ObjectSpace.ObjectChanged -= new EventHandler<DevExpress.ExpressApp.ObjectChangedEventArgs>(ObjectSpace_ObjectChanged);
-			if ((LayoutManager != null) && (LayoutManager.Container != null)) {
+			if (LayoutManager != null) {
 				LayoutManager.ItemCreated -= new EventHandler<DevExpress.ExpressApp.Win.Layout.ItemCreatedEventArgs>(LayoutManager_ItemCreated);
+			}
+			if ((LayoutManager != null) && (LayoutManager.Container != null)) {
 				LayoutManager.Container.DefaultLayoutLoading -= new EventHandler(Container_DefaultLayoutLoading);
 				LayoutManager.Container.HandleCreated -= new EventHandler(Container_HandleCreated);
 			}
 			base.OnDeactivating();
 		}
 		private void ObjectSpace_Refreshing(object sender, System.ComponentModel.CancelEventArgs e) {
-			isRefreshing = true;
+			isRefreshing = !e.Cancel;
 		}
 		private void ObjectSpace_Committed(object sender, EventArgs e) {
 			ForceCustomization(EditorStateCustomizationContext.Committed);
