@@ -17,7 +17,7 @@ public class WinModuleTests {
     }
 
     [Fact]
-    public void SupportListsItsItemsShowsTheTrialTextAndSwallowsABrowserFailure() {
+    public void SupportListsItsItemsShowsTheTrialTextAndReportsABrowserFailure() {
         Assert.False(File.Exists("license.config"));
         var app = WinApp.LogOn();
         WinApp.Show(app, typeof(Vehicle));
@@ -25,6 +25,6 @@ public class WinModuleTests {
         Assert.Equal(new[] { "Our Website", "Online Documentation", "Online Store", "Customer Service Login", "About" }, action.Items.Select(i => i.Caption));
         Assert.Equal(new[] { "About WINAPP: This program is for trial only. Please purchase the license to use for production from our website http://www.melnovel.example." },
             Dialogs.CloseWhile(() => WinApp.Execute<Support>(app, "About")));
-        Assert.Empty(Dialogs.CloseWhile(() => WinApp.Execute<Support>(app, "Our Website")));
+        Assert.StartsWith("http://www.melnovel.example: ", Assert.Single(Dialogs.CloseWhile(() => WinApp.Execute<Support>(app, "Our Website"))));
     }
 }

@@ -76,7 +76,8 @@ namespace WINAPP.Module.Win {
         private void OpenWebsite(string websiteName) {
             try {
                 Process.Start(websiteName);
-            } catch {
+            } catch (System.Exception ex) {
+                MessageBox.Show(ex.Message, websiteName);
             }
         }
 
