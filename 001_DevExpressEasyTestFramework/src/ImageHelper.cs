@@ -88,17 +88,20 @@ namespace DevExpress.EasyTest.Framework {
 			// Pixels whose colour distance exceeds 20% are marked red on a copy of the reference
 			// image. Returns null when the images match.
 			ImageComparer imageComparer = new ImageComparer(20, "FF0000");
-			Bitmap bitmapDiffs = imageComparer.GetImagesDiffs(etalonImage, image, out areEqual);
-			if(!areEqual)
-				return imageComparer.AddDiffsToImage(etalonImage, bitmapDiffs);
-			else
-				return null;
+			using(Bitmap bitmapDiffs = imageComparer.GetImagesDiffs(etalonImage, image, out areEqual)) {
+				if(!areEqual)
+					return imageComparer.AddDiffsToImage(etalonImage, bitmapDiffs);
+				else
+					return null;
+			}
 		}
 
 		public const string ApplicationViewExtension = "jpeg";
 		public static ApplicationView CreateApplicationView(IntPtr handle) {
-			Stream stream = GetStreamForImage(GetImage(handle));
-			return new ApplicationView() { applicationViewStream = stream, fileExtension = ApplicationViewExtension };
+			using(Image image = GetImage(handle)) {
+				Stream stream = GetStreamForImage(image);
+				return new ApplicationView() { applicationViewStream = stream, fileExtension = ApplicationViewExtension };
+			}
 		}
 
 		public static Stream GetStreamForImage(Image img, string mimeImageType, long imageQuality) {

@@ -4,14 +4,17 @@ namespace DevExpress.EasyTest.Framework.Commands
 {
     public class ActionCommand : ExceptionableCommand {
         /// <summary>
-        /// Disposes the control only on success; a disabled control or a failing Act leaves it
-        /// undisposed.
+        /// Disposes the control even when it is disabled or Act throws.
         /// </summary>
         public static void DoAction(ICommandAdapter adapter, string actionName, string parameter) {
             ITestControl action = adapter.CreateTestControl("Action", actionName);
-            CheckControlEnabled(action);     
-            action.GetInterface<IControlAct>().Act(parameter);
-            action.Dispose();
+            try {
+                CheckControlEnabled(action);     
+                action.GetInterface<IControlAct>().Act(parameter);
+            }
+            finally {
+                action.Dispose();
+            }
         }
         protected override void InternalExecute(ICommandAdapter adapter) {
             string actionName = Parameters.MainParameter.Value;

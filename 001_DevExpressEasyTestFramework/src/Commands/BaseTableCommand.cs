@@ -83,20 +83,20 @@ namespace DevExpress.EasyTest.Framework.Commands {
 			string tableName = Parameters.MainParameter != null ? Parameters.MainParameter.Value : string.Empty;
 			CheckTableExists(adapter, tableName);
 			table = adapter.CreateTestControl(TestControlType.Table, tableName);
-			gridHelper = new GridControlHelper(table);
-			// Runs before the empty-table and column checks, so an override can reject the table
-			// first.
-			OnExecuting();
-			int rowCount = table.GetInterface<IGridBase>().GetRowCount();
-			if(rowCount == -1)
-				throw new TestException("The table is empty");
-			SetCheckOnlyVisibleColumnsProperty();
-			CheckColumns();
-			List<IGridColumn> columns = gridHelper.GetColumnIndexes(Parameters["Columns"], CheckOnlyVisibleColumns);
-			// One cache is shared by all Row parameters. Cells read once are not read again, and
-			// the cache feeds the "Checked rows" trace.
-			string[,] cachedValues = null;
 			try {
+				gridHelper = new GridControlHelper(table);
+				// Runs before the empty-table and column checks, so an override can reject the table
+				// first.
+				OnExecuting();
+				int rowCount = table.GetInterface<IGridBase>().GetRowCount();
+				if(rowCount == -1)
+					throw new TestException("The table is empty");
+				SetCheckOnlyVisibleColumnsProperty();
+				CheckColumns();
+				List<IGridColumn> columns = gridHelper.GetColumnIndexes(Parameters["Columns"], CheckOnlyVisibleColumns);
+				// One cache is shared by all Row parameters. Cells read once are not read again, and
+				// the cache feeds the "Checked rows" trace.
+				string[,] cachedValues = null;
 				for(int i = 0; i < Parameters.Count; i++) {
 					CheckParameterValid(Parameters[i]);
 					if(IsRowParameter(Parameters[i].Name)) {
@@ -123,8 +123,9 @@ namespace DevExpress.EasyTest.Framework.Commands {
 					}
 				}
 			} finally {
-				// Runs even when a row check throws.
+				// Runs even when a table or row check throws.
 				FreeResources();
+				table.Dispose();
 			}
 		}
 	}

@@ -4,9 +4,12 @@ namespace DevExpress.EasyTest.Framework.Commands {
 			// Clears every selected row of the table named by the main parameter, after checking
 			// that the table is enabled.
 			ITestControl control = adapter.CreateTestControl(TestControlType.Table, Parameters.MainParameter.Value);
-			CheckControlEnabled(control);
-			control.GetInterface<IGridRowsSelection>().ClearSelection();
-			control.Dispose();
+			try {
+				CheckControlEnabled(control);
+				control.GetInterface<IGridRowsSelection>().ClearSelection();
+			} finally {
+				control.Dispose();
+			}
 		}
 		public ClearSelectionCommand() {
 			HasMainParameter = true;

@@ -9,14 +9,18 @@ namespace DevExpress.EasyTest.Framework.Commands
             foreach (Parameter parameter in Parameters) {
                 // Each parameter line names an action; its hint is compared with the line's value.
                 ITestControl action = adapter.CreateTestControl("Action", parameter.Name);
-                string errMessage = comparisionHelper.Compare(
-                                            "CheckActionsHint",
-                                            parameter,
-                                            action.GetInterface<IControlHint>().Hint,
-                                            "action's hint");
-                if (!string.IsNullOrEmpty(errMessage))
-                    throw new TestException(errMessage, parameter.PositionInScript);
-                action.Dispose();
+                try {
+                    string errMessage = comparisionHelper.Compare(
+                                                "CheckActionsHint",
+                                                parameter,
+                                                action.GetInterface<IControlHint>().Hint,
+                                                "action's hint");
+                    if (!string.IsNullOrEmpty(errMessage))
+                        throw new TestException(errMessage, parameter.PositionInScript);
+                }
+                finally {
+                    action.Dispose();
+                }
             }
         }
     }

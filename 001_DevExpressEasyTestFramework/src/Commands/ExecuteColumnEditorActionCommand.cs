@@ -16,21 +16,27 @@ namespace DevExpress.EasyTest.Framework.Commands {
 		protected override void InternalExecute(ICommandAdapter adapter) {
 			string tableName = Parameters.MainParameter.Value;
 			ITestControl table = adapter.CreateTestControl(TestControlType.Table, tableName);
-			GridControlHelper gridHelper = new GridControlHelper(table);
-			// GetColumnIndexes throws for a missing or hidden caption, so element 0 always exists
-			// here.
-			IGridColumn gridColumn = gridHelper.GetColumnIndexes(new string[] { Parameters["Column"].Value }, true)[0];
-			// Row index -1 is passed, so no particular row is addressed.
-			ITestControl columnControl = table.GetInterface<IGridCellControlCreation>().CreateCellControl(-1, gridColumn);
-			if(columnControl == null) {
-				throw new AdapterOperationException(string.Format("Cannot create inplace editors for the '{0}' column", gridColumn));
+			try {
+				GridControlHelper gridHelper = new GridControlHelper(table);
+				// GetColumnIndexes throws for a missing or hidden caption, so element 0 always exists
+				// here.
+				IGridColumn gridColumn = gridHelper.GetColumnIndexes(new string[] { Parameters["Column"].Value }, true)[0];
+				// Row index -1 is passed, so no particular row is addressed.
+				ITestControl columnControl = table.GetInterface<IGridCellControlCreation>().CreateCellControl(-1, gridColumn);
+				if(columnControl == null) {
+					throw new AdapterOperationException(string.Format("Cannot create inplace editors for the '{0}' column", gridColumn));
+				}
+				try {
+					CheckControlEnabled(columnControl);
+					if(columnControl != null) {
+						columnControl.GetInterface<IControlAct>().Act(Parameters["Action"].Value);
+					}
+				} finally {
+					columnControl.Dispose();
+				}
+			} finally {
+				table.Dispose();
 			}
-			CheckControlEnabled(columnControl);
-			if(columnControl != null) {
-				columnControl.GetInterface<IControlAct>().Act(Parameters["Action"].Value);
-			}
-			columnControl.Dispose();
-			table.Dispose();
 		}
 	}
 }

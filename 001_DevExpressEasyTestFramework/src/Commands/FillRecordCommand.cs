@@ -41,49 +41,52 @@ namespace DevExpress.EasyTest.Framework.Commands {
 		protected override void InternalExecute(ICommandAdapter adapter) {
 			CheckParameterNames();
 			ITestControl tableControl = adapter.CreateTestControl(TestControlType.Table, Parameters.MainParameter.Value);
-			GridControlHelper gridHelper = new GridControlHelper(tableControl);
-			// Only visible columns count. Without IdentityColumns this is an empty list.
-			List<IGridColumn> identityColumnIndexes = gridHelper.GetColumnIndexes(Parameters["IdentityColumns"], true);
-			int rowCount = tableControl.FindInterface<IGridBase>().GetRowCount();
-			string[,] cachedValues = null;
-			Parameter identityRowParameter = Parameters["IdentityRow"];
-			int identityRowIndex = -1;
-			if(identityRowParameter != null) {
-				identityRowIndex = gridHelper.SearchRowIndex(identityColumnIndexes, identityRowParameter.ParseValue(), rowCount, ref cachedValues);
-				if(identityRowIndex == -1)
-					throw new TestException(string.Format("The specified identity row was not found in the table:\n{0}\nChecked rows:\n{1}", identityRowParameter.Value, GridControlHelper.GetFormatTableValues(cachedValues)));
-			}
-			List<IGridColumn> columnIndexes = gridHelper.GetColumnIndexes(Parameters["Columns"], true);
-			string[] values = Parameters["Values"].ParseValue();
-			if(columnIndexes.Count != values.Length) {
-				throw new TestException(string.Format("The number of columns isn't equal to the number of values. Values: \"{0}\".", Parameters["Values"].Value));
-			}
-			// num walks Values in step with columnIndexes, which the check above keeps the same
-			// length.
-			int num = 0;
-			BeginEdit(tableControl.GetInterface<IGridCellControlCreation>(), identityRowIndex);
 			try {
-				ITestControl cellControl;
-				foreach(IGridColumn column in columnIndexes) {
-					cellControl = tableControl.GetInterface<IGridCellControlCreation>().CreateCellControl(identityRowIndex, column);
-					if(cellControl == null) {
-						throw new AdapterOperationException(string.Format("Cannot create inplace editors for the '{0}' column", column.Caption));
+				GridControlHelper gridHelper = new GridControlHelper(tableControl);
+				// Only visible columns count. Without IdentityColumns this is an empty list.
+				List<IGridColumn> identityColumnIndexes = gridHelper.GetColumnIndexes(Parameters["IdentityColumns"], true);
+				int rowCount = tableControl.FindInterface<IGridBase>().GetRowCount();
+				string[,] cachedValues = null;
+				Parameter identityRowParameter = Parameters["IdentityRow"];
+				int identityRowIndex = -1;
+				if(identityRowParameter != null) {
+					identityRowIndex = gridHelper.SearchRowIndex(identityColumnIndexes, identityRowParameter.ParseValue(), rowCount, ref cachedValues);
+					if(identityRowIndex == -1)
+						throw new TestException(string.Format("The specified identity row was not found in the table:\n{0}\nChecked rows:\n{1}", identityRowParameter.Value, GridControlHelper.GetFormatTableValues(cachedValues)));
+				}
+				List<IGridColumn> columnIndexes = gridHelper.GetColumnIndexes(Parameters["Columns"], true);
+				string[] values = Parameters["Values"].ParseValue();
+				if(columnIndexes.Count != values.Length) {
+					throw new TestException(string.Format("The number of columns isn't equal to the number of values. Values: \"{0}\".", Parameters["Values"].Value));
+				}
+				// num walks Values in step with columnIndexes, which the check above keeps the same
+				// length.
+				int num = 0;
+				BeginEdit(tableControl.GetInterface<IGridCellControlCreation>(), identityRowIndex);
+				try {
+					ITestControl cellControl;
+					foreach(IGridColumn column in columnIndexes) {
+						cellControl = tableControl.GetInterface<IGridCellControlCreation>().CreateCellControl(identityRowIndex, column);
+						if(cellControl == null) {
+							throw new AdapterOperationException(string.Format("Cannot create inplace editors for the '{0}' column", column.Caption));
+						}
+						CheckControlEnabled(cellControl);
+						cellControl.GetInterface<IControlText>().Text = values[num];
+						num++;
+						// When an exception is expected and setting the first value raised none, the
+						// command fails here at its script position.
+						if(ExpectException) {
+							throw new ExpectedExceptionCommandException(StartPosition);
+						}
 					}
-					CheckControlEnabled(cellControl);
-					cellControl.GetInterface<IControlText>().Text = values[num];
-					num++;
-					// When an exception is expected and setting the first value raised none, the
-					// command fails here at its script position.
-					if(ExpectException) {
-						throw new ExpectedExceptionCommandException(StartPosition);
-					}
+				} finally {
+					// Runs even when a cell fails, so an edit begun above is always offered its
+					// EndEdit.
+					EndEdit(tableControl.GetInterface<IGridCellControlCreation>());
 				}
 			} finally {
-				// Runs even when a cell fails, so an edit begun above is always offered its
-				// EndEdit.
-				EndEdit(tableControl.GetInterface<IGridCellControlCreation>());
+				tableControl.Dispose();
 			}
-			tableControl.Dispose();
 		}
 	}
 }

@@ -283,13 +283,17 @@ namespace DevExpress.EasyTest.Framework.Loggers {
         protected virtual void SaveApplicationView(Stream stream, string fileName) {
             BinaryReader binReader = new BinaryReader(stream, Encoding.UTF8);
             FileStream jpegFileStream = new FileStream(fileName, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
-            BinaryWriter jpegBinWriter = new BinaryWriter(jpegFileStream, Encoding.UTF8);
-            stream.Position = 0;
-            byte[] nulls = binReader.ReadBytes(Convert.ToInt32(stream.Length));
-            jpegBinWriter.Write(nulls);
-            jpegBinWriter.Flush();
-            jpegBinWriter.Close();
-            jpegFileStream.Close();
+            try {
+                BinaryWriter jpegBinWriter = new BinaryWriter(jpegFileStream, Encoding.UTF8);
+                stream.Position = 0;
+                byte[] nulls = binReader.ReadBytes(Convert.ToInt32(stream.Length));
+                jpegBinWriter.Write(nulls);
+                jpegBinWriter.Flush();
+                jpegBinWriter.Close();
+            }
+            finally {
+                jpegFileStream.Close();
+            }
         }
         public override void SaveApplicationViews(IEnumerable<ApplicationView> applicationViews)
         {
