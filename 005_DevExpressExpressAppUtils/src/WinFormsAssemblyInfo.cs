@@ -132,10 +132,10 @@ namespace DevExpress.ExpressApp.ConditionalEditorState.Win {
 			View.ObjectSpace.ObjectChanged -= new EventHandler<DevExpress.ExpressApp.ObjectChangedEventArgs>(ObjectSpace_ObjectChanged);
 			if (LayoutManager != null) {
 				LayoutManager.ItemCreated -= new EventHandler<DevExpress.ExpressApp.Win.Layout.ItemCreatedEventArgs>(LayoutManager_ItemCreated);
-			}
-			if ((LayoutManager != null) && (LayoutManager.Container != null)) {
-				LayoutManager.Container.DefaultLayoutLoading -= new EventHandler(Container_DefaultLayoutLoading);
-				LayoutManager.Container.HandleCreated -= new EventHandler(Container_HandleCreated);
+				if (LayoutManager.Container != null) {
+					LayoutManager.Container.DefaultLayoutLoading -= new EventHandler(Container_DefaultLayoutLoading);
+					LayoutManager.Container.HandleCreated -= new EventHandler(Container_HandleCreated);
+				}
 			}
 			base.OnDeactivating();
 		}
