@@ -28,17 +28,17 @@ namespace DevExpress.EasyTest.Framework.Commands
         /// </summary>
         private Dictionary<string, ParameterList> Params {
             get {
-                Dictionary<string, ParameterList> Params = new Dictionary<string, ParameterList>();
+                Dictionary<string, ParameterList> groups = new Dictionary<string, ParameterList>();
                 ParameterList p;
                 foreach (Parameter param in Parameters) {
-                    if (Params.TryGetValue(param.Name, out p)) p.Add(param);
+                    if (groups.TryGetValue(param.Name, out p)) p.Add(param);
                     else {
                         p = new ParameterList();
                         p.Add(param);
-                        Params.Add(param.Name, p);
+                        groups.Add(param.Name, p);
                     }
                 }
-                return Params;
+                return groups;
             }
         }
         protected override void InternalExecute(ICommandAdapter adapter) {

@@ -59,9 +59,9 @@ namespace DevExpress.EasyTest.Framework.Commands {
 				if(columnIndexes.Count != values.Length) {
 					throw new TestException(string.Format("The number of columns isn't equal to the number of values. Values: \"{0}\".", Parameters["Values"].Value));
 				}
-				// num walks Values in step with columnIndexes, which the check above keeps the same
+				// valueIndex walks Values in step with columnIndexes, which the check above keeps the same
 				// length.
-				int num = 0;
+				int valueIndex = 0;
 				BeginEdit(tableControl.GetInterface<IGridCellControlCreation>(), identityRowIndex);
 				try {
 					ITestControl cellControl;
@@ -71,8 +71,8 @@ namespace DevExpress.EasyTest.Framework.Commands {
 							throw new AdapterOperationException(string.Format("Cannot create inplace editors for the '{0}' column", column.Caption));
 						}
 						CheckControlEnabled(cellControl);
-						cellControl.GetInterface<IControlText>().Text = values[num];
-						num++;
+						cellControl.GetInterface<IControlText>().Text = values[valueIndex];
+						valueIndex++;
 						// When an exception is expected and setting the first value raised none, the
 						// command fails here at its script position.
 						if(ExpectException) {

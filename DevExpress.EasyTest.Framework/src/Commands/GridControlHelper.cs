@@ -110,21 +110,21 @@ namespace DevExpress.EasyTest.Framework.Commands {
 			bool suitable = CreateValuesCache(RowCount, cellValues.Length, ref cachedValues);
 			if(suitable) {
 				for(int i = 0; i < columnIndexes.Count; i++) {
-					string str = null;
+					string actualValue = null;
 					if(cachedValues[rowNumber, i] != null) {
-						str = cachedValues[rowNumber, i];
+						actualValue = cachedValues[rowNumber, i];
 					} else {
-						str = GetIGridBase.GetCellValue(rowNumber, columnIndexes[i]);
-						cachedValues[rowNumber, i] = str;
+						actualValue = GetIGridBase.GetCellValue(rowNumber, columnIndexes[i]);
+						cachedValues[rowNumber, i] = actualValue;
 					}
 					// An expected empty string also matches a null, empty or '' cell.
-					bool isEmptyStr = cellValues[i] == string.Empty &&(string.IsNullOrEmpty(str) || str == "''");
-					if(!isEmptyStr && !MultiLineComparisionHelper.MultiCodingStringComparer(cellValues[i], str)) {
+					bool isEmptyStr = cellValues[i] == string.Empty &&(string.IsNullOrEmpty(actualValue) || actualValue == "''");
+					if(!isEmptyStr && !MultiLineComparisionHelper.MultiCodingStringComparer(cellValues[i], actualValue)) {
 						// After a mismatch, the rest of the row is still read so the "Checked
 						// rows" trace shows whole rows.
 						for(int j = i + 1; j < columnIndexes.Count; j++) {
-							str = GetIGridBase.GetCellValue(rowNumber, columnIndexes[j]);
-							cachedValues[rowNumber, j] = str;
+							actualValue = GetIGridBase.GetCellValue(rowNumber, columnIndexes[j]);
+							cachedValues[rowNumber, j] = actualValue;
 						}
 						suitable = false;
 						break;
@@ -152,16 +152,16 @@ namespace DevExpress.EasyTest.Framework.Commands {
 		public static string GetFormatTableValues(string[,] tableValues) {
 			int rowCount = tableValues.GetUpperBound(0) + 1;
 			int columnCount = tableValues.GetUpperBound(1) + 1;
-			string str = string.Empty;
+			string result = string.Empty;
 			string[] rowValues = new string[columnCount];
 			for(int i = 0; i < rowCount; i++) {
 				int j;
 				for(j = 0; j < columnCount; j++) {
 					rowValues[j] = tableValues[i, j];
 				}
-				str += "'" + string.Join("', '", rowValues) + "'" + (i == rowCount - 1 ? "" : Environment.NewLine);
+				result += "'" + string.Join("', '", rowValues) + "'" + (i == rowCount - 1 ? "" : Environment.NewLine);
 			}
-			return str;
+			return result;
 		}
 		#endregion Methods that are intended for internal use
 	}
