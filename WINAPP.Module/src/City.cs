@@ -79,7 +79,7 @@ namespace WINAPP.Module {
         /// <summary>
         /// Size -1 gives this description an unlimited column.
         /// </summary>
-        [Size(-1)]
+        [Size(SizeAttribute.Unlimited)]
         [ImmediatePostData]
         [VisibleInListView(false)]
         public string Description {

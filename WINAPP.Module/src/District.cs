@@ -67,7 +67,7 @@ namespace WINAPP.Module {
         /// <summary>
         /// Size -1 makes this an unlimited text column.
         /// </summary>
-        [Size(-1)]
+        [Size(SizeAttribute.Unlimited)]
         [ImmediatePostData]
         [VisibleInListView(false)]
         public string Description {

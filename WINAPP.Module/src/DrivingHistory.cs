@@ -122,7 +122,7 @@ namespace WINAPP.Module {
                 SetPropertyValue<double>("DrivingHour", ref fDrivingHour, value);
             }
         }
-        [Size(-1)]
+        [Size(SizeAttribute.Unlimited)]
         [ImmediatePostData]
         [VisibleInListView(false)]
         public string Description {

@@ -64,7 +64,7 @@ namespace WINAPP.Module {
         /// <summary>
         /// Size -1 removes the default length limit on this column.
         /// </summary>
-        [Size(-1)]
+        [Size(SizeAttribute.Unlimited)]
         [VisibleInListView(false)]
         [ImmediatePostData]
         public string Description {

@@ -64,7 +64,7 @@ namespace WINAPP.Module {
         /// <summary>
         /// Size -1 gives an unlimited text column.
         /// </summary>
-        [Size(-1)]
+        [Size(SizeAttribute.Unlimited)]
         [VisibleInListView(false)]
         [ImmediatePostData]
         public string Description {

@@ -51,7 +51,7 @@ namespace WINAPP.Module {
         /// <summary>
         /// An unlimited-length column, so long descriptions are not truncated to the default size.
         /// </summary>
-        [Size(-1)]
+        [Size(SizeAttribute.Unlimited)]
         [ImmediatePostData]
         [VisibleInListView(false)]
         public string Description {

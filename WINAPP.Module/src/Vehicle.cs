@@ -421,22 +421,22 @@ namespace WINAPP.Module
             DateTime? tempLastOdometerDate = DateTime.MinValue;
 
 
-            DateTime? backupLastOdometer = lastOdometerDate;
-            DateTime tempLastOdometer = DateTime.MaxValue;
+            DateTime? backupLastOdometerDate = lastOdometerDate;
+            DateTime newLastOdometerDate = DateTime.MaxValue;
             foreach (Odometer record in Odometers)
             {
                 if (record.OdometerDate > tempLastOdometerDate)
                 {
-                    tempLastOdometer = record.OdometerDate;
+                    newLastOdometerDate = record.OdometerDate;
                     tempLastOdometerDate = record.OdometerDate;
 
                 }
             }
-            lastOdometerDate = tempLastOdometer;
+            lastOdometerDate = newLastOdometerDate;
 
             if (forceChangeEvents)
             {
-                OnChanged("LastOdometerDate", backupLastOdometer, lastOdometerDate);
+                OnChanged("LastOdometerDate", backupLastOdometerDate, lastOdometerDate);
             }
 
         }
@@ -467,22 +467,22 @@ namespace WINAPP.Module
             DateTime? tempLastDrivingStartDate = DateTime.MinValue;
 
 
-            DateTime? backupLastOdometer = lastDrivingStartDate;
-            DateTime tempLastOdometer = DateTime.MaxValue;
+            DateTime? backupLastDrivingStartDate = lastDrivingStartDate;
+            DateTime newLastDrivingStartDate = DateTime.MaxValue;
             foreach (DrivingHistory record in DrivingHistorys)
             {
                 if (record.DrivingStartDate > tempLastDrivingStartDate)
                 {
-                    tempLastOdometer = record.DrivingStartDate;
+                    newLastDrivingStartDate = record.DrivingStartDate;
                     tempLastDrivingStartDate = record.DrivingStartDate;
 
                 }
             }
-            lastDrivingStartDate = tempLastOdometer;
+            lastDrivingStartDate = newLastDrivingStartDate;
 
             if (forceChangeEvents)
             {
-                OnChanged("LastDrivingStartDate", backupLastOdometer, lastDrivingStartDate);
+                OnChanged("LastDrivingStartDate", backupLastDrivingStartDate, lastDrivingStartDate);
             }
 
         }
@@ -513,22 +513,22 @@ namespace WINAPP.Module
             DateTime? tempLastDrivingEndDate = DateTime.MinValue;
 
 
-            DateTime? backupLastOdometer = lastDrivingEndDate;
-            DateTime tempLastOdometer = DateTime.MaxValue;
+            DateTime? backupLastDrivingEndDate = lastDrivingEndDate;
+            DateTime newLastDrivingEndDate = DateTime.MaxValue;
             foreach (DrivingHistory record in DrivingHistorys)
             {
                 if (record.DrivingEndDate > tempLastDrivingEndDate)
                 {
-                    tempLastOdometer = record.DrivingEndDate;
+                    newLastDrivingEndDate = record.DrivingEndDate;
                     tempLastDrivingEndDate = record.DrivingEndDate;
 
                 }
             }
-            lastDrivingEndDate = tempLastOdometer;
+            lastDrivingEndDate = newLastDrivingEndDate;
 
             if (forceChangeEvents)
             {
-                OnChanged("LastDrivingEndDate", backupLastOdometer, lastDrivingEndDate);
+                OnChanged("LastDrivingEndDate", backupLastDrivingEndDate, lastDrivingEndDate);
             }
 
         }
@@ -564,19 +564,19 @@ namespace WINAPP.Module
 
 
             string backupLastDriver = lastDriver;
-            string tempLastOdometer = "";
+            string tempLastDriver = "";
             foreach (DrivingHistory record in DrivingHistorys)
             {
 
                 if (record.DrivingStartDate > tempLastDrivingStartDate)
                 {
-                    tempLastOdometer = record.Driver.DriverName;
+                    tempLastDriver = record.Driver.DriverName;
                     tempLastDrivingStartDate = record.DrivingStartDate;
 
                 }
 
             }
-            lastDriver = tempLastOdometer;
+            lastDriver = tempLastDriver;
 
             if (forceChangeEvents)
             {
@@ -610,18 +610,18 @@ namespace WINAPP.Module
         /// </summary>
         public void UpdateTotalMaintenanceFee(bool forceChangeEvents)
         {
-            Double? backupLastMaintenanceFee = totalMaintenanceFee;
-            double tempLastMaintenanceFee = 0;
+            Double? backupTotalMaintenanceFee = totalMaintenanceFee;
+            double tempTotalMaintenanceFee = 0;
             foreach (Maintenance record in Maintenances)
             {
-                tempLastMaintenanceFee = tempLastMaintenanceFee + record.MaintenanceFee;
+                tempTotalMaintenanceFee = tempTotalMaintenanceFee + record.MaintenanceFee;
 
             }
-            totalMaintenanceFee = tempLastMaintenanceFee;
+            totalMaintenanceFee = tempTotalMaintenanceFee;
 
             if (forceChangeEvents)
             {
-                OnChanged("TotalMaintenanceFee", backupLastMaintenanceFee, totalMaintenanceFee);
+                OnChanged("TotalMaintenanceFee", backupTotalMaintenanceFee, totalMaintenanceFee);
             }
 
         }
@@ -649,18 +649,18 @@ namespace WINAPP.Module
         /// </summary>
         public void UpdateTotalDrivingHour(bool forceChangeEvents)
         {
-            Double? backupLastMaintenanceFee = totalDrivingHour;
-            double tempLastMaintenanceFee = 0;
+            Double? backupTotalDrivingHour = totalDrivingHour;
+            double tempTotalDrivingHour = 0;
             foreach (DrivingHistory record in DrivingHistorys)
             {
-                tempLastMaintenanceFee = tempLastMaintenanceFee + record.DrivingHour;
+                tempTotalDrivingHour = tempTotalDrivingHour + record.DrivingHour;
 
             }
-            totalDrivingHour = tempLastMaintenanceFee;
+            totalDrivingHour = tempTotalDrivingHour;
 
             if (forceChangeEvents)
             {
-                OnChanged("TotalDrivingHour", backupLastMaintenanceFee, totalDrivingHour);
+                OnChanged("TotalDrivingHour", backupTotalDrivingHour, totalDrivingHour);
             }
 
         }

@@ -52,7 +52,7 @@ namespace WINAPP.Module {
         /// <summary>
         /// Unlimited-length text column, from Size -1.
         /// </summary>
-        [Size(-1)]
+        [Size(SizeAttribute.Unlimited)]
         [ImmediatePostData]
         [VisibleInListView(false)]
         public string Description {

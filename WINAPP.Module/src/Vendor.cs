@@ -64,7 +64,7 @@ namespace WINAPP.Module {
         /// <summary>
         /// Size -1 maps to an unlimited text column instead of XPO's default string length.
         /// </summary>
-        [Size(-1)]
+        [Size(SizeAttribute.Unlimited)]
         [VisibleInListView(false)]
         [ImmediatePostData]
         public string Description {
