@@ -55,10 +55,10 @@ namespace DevExpress.ExpressApp.ConditionalEditorState.Win {
 			ForceCustomization(EditorStateCustomizationContext.CurrentObjectChanged);
 		}
 		private void GridView_ShowingEditor(object sender, System.ComponentModel.CancelEventArgs e) {
-			var obj = ListEditor.FocusedObject;
+			var focusedObject = ListEditor.FocusedObject;
 			var propertyName = ListEditor.FindColumnPropertyName(ListEditor.GridView.FocusedColumn);
-			if ((obj != null) && !string.IsNullOrEmpty(propertyName)) {
-				e.Cancel = base.ShouldCustomizeEditor(obj, propertyName, EditorState.Hidden, EditorStateCustomizationContext.SettingFocusedRow);
+			if ((focusedObject != null) && !string.IsNullOrEmpty(propertyName)) {
+				e.Cancel = base.ShouldCustomizeEditor(focusedObject, propertyName, EditorState.Hidden, EditorStateCustomizationContext.SettingFocusedRow);
 			}
 		}
 		private void Grid_HandleCreated(object sender, EventArgs e) {

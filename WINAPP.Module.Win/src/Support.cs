@@ -73,11 +73,11 @@ namespace WINAPP.Module.Win {
 
         }
 
-        private void OpenWebsite(string websiteName) {
+        private void OpenWebsite(string url) {
             try {
-                Process.Start(websiteName);
+                Process.Start(url);
             } catch (System.Exception ex) {
-                MessageBox.Show(ex.Message, websiteName);
+                MessageBox.Show(ex.Message, url);
             }
         }
 

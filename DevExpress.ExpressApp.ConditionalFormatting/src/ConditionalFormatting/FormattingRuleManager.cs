@@ -110,18 +110,18 @@ namespace DevExpress.ExpressApp.ConditionalFormatting
 			IModelListView listView = view.Model as IModelListView;
 			if (listView != null) {
 				IModelConditionalFormatting columnFormatting;
-				List<FormattingRule> tempRuleList;
-				IModelConditionalFormatting gridViewFormatting = listView as IModelConditionalFormatting;
-				FillRules(rules,gridViewFormatting,objectsType, descriptor);
+				List<FormattingRule> columnRules;
+				IModelConditionalFormatting listViewFormatting = listView as IModelConditionalFormatting;
+				FillRules(rules,listViewFormatting,objectsType, descriptor);
 				foreach (IModelColumn column in listView.Columns) {
 					columnFormatting = column as IModelConditionalFormatting;
-					tempRuleList = new List<FormattingRule>();
-					FillRules(tempRuleList, columnFormatting, objectsType, descriptor);
+					columnRules = new List<FormattingRule>();
+					FillRules(columnRules, columnFormatting, objectsType, descriptor);
 					// Columns without usable rules get no entry, so the lookup in GetColorSet
 					// falls back to the view rules.
-					if(tempRuleList.Count > 0) {
+					if(columnRules.Count > 0) {
 						// Add throws if two columns share a property name.
-						propertiesRules.Add(column.PropertyName, tempRuleList);
+						propertiesRules.Add(column.PropertyName, columnRules);
 					}
 				}
 			}
