@@ -12,7 +12,7 @@ public class CommandLineParserTests {
         parser = new CommandLineParser(new[] { "-d:", "-m:Client", "-c:N" });
         Assert.Null(parser.ScriptsPath);
         Assert.Equal(0, parser.StartDebugLine);
-        Assert.Equal(CommandLineParser.AppType.Client, parser.AppicationType);
+        Assert.Equal(CommandLineParser.AppType.Client, parser.ApplicationType);
         Assert.False(parser.CopyBuild);
     }
     [Theory]

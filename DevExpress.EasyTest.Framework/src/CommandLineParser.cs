@@ -9,7 +9,7 @@ namespace DevExpress.EasyTest.Framework {
         public string ProfileName;
         public string Overrides;
         public bool IsDebug;
-        public bool IsDebudExecutor;
+        public bool IsDebugExecutor;
         public int  StartDebugLine;
 
         public string SharedFolder;
@@ -27,7 +27,7 @@ namespace DevExpress.EasyTest.Framework {
         /// Simple unless set with -m; the value must match an AppType name or number, or Enum.Parse
         /// throws.
         /// </summary>
-        public AppType AppicationType = AppType.Simple;
+        public AppType ApplicationType = AppType.Simple;
 
         /// <summary>
         /// The argument is 1-based and becomes 0-based; an unparsable value falls back to line 0.
@@ -74,10 +74,10 @@ namespace DevExpress.EasyTest.Framework {
                             break;
                         case 'E':
                             StartDebug(value);
-                            IsDebudExecutor = true;
+                            IsDebugExecutor = true;
                             break;
                         case 'm':
-                            AppicationType = (AppType)Enum.Parse(typeof(AppType), value);
+                            ApplicationType = (AppType)Enum.Parse(typeof(AppType), value);
                             break;
                         case 's':
                             ServerName = value;

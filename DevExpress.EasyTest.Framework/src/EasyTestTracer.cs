@@ -36,24 +36,22 @@ namespace DevExpress.EasyTest.Framework {
         public void InProcedure(string name) {
             DateTime start = DateTime.Now;
             callStack.Push(start);
-            string pad = "";
             // Indent grows by two spaces for each open procedure.
-            pad = pad.PadLeft(callStack.Count * 2);
+            string pad = "".PadLeft(callStack.Count * 2);
             LogText(" :"+pad + ">" + name);
 
         }
 
         public void OutProcedure(string name) {
-            string pad = "";
             // Padding is computed before the pop, so it matches the entry line's indentation.
-            pad = pad.PadLeft(callStack.Count * 2);
+            string pad = "".PadLeft(callStack.Count * 2);
             // Throws on an empty stack, so each OutProcedure needs a matching earlier InProcedure.
             DateTime start = callStack.Pop();
             DateTime end = DateTime.Now;
             TimeSpan duration = end - start;
-            string str1 = " :" + pad + "<" +name;
+            string exitLine = " :" + pad + "<" +name;
             // Pads to 100 columns so that the durations line up.
-            LogText(str1.PadRight(100) + "method takes:" + duration.TotalMilliseconds);
+            LogText(exitLine.PadRight(100) + "method takes:" + duration.TotalMilliseconds);
         }
         void WriteLineIfFormat(bool condition, string textFormat, params object[] args) {
             // With no arguments the text is not formatted, so braces in it stay literal.

@@ -197,13 +197,13 @@ namespace DevExpress.EasyTest.Framework {
 			set { ignored = value; }
 		}
 		public TestApplication() {}
-		public TestApplication(String appName, String fileName, String agrumentsOrUrl, String adapterFileName) : this(){
+		public TestApplication(String appName, String fileName, String argumentsOrUrl, String adapterFileName) : this(){
 			this.Name = appName;
 			attributes = new StringDictionary();
 			attributes["FileName"] = fileName;
 			attributes["PhysicalPath"] = fileName;
-			attributes["Arguments"] = agrumentsOrUrl;
-			attributes["Url"] = agrumentsOrUrl;
+			attributes["Arguments"] = argumentsOrUrl;
+			attributes["Url"] = argumentsOrUrl;
 			this.AdapterFileName = adapterFileName;
 		}
 		public TestApplication(String appName, String logFileName) : this() {
@@ -313,8 +313,7 @@ namespace DevExpress.EasyTest.Framework {
 			get { return (TestAlias)this.InnerList[index]; }
 		}
 		public TestAlias FindAlias(string aliasName, string profileName) {
-			TestAlias alias = (TestAlias)hash[aliasName + profileName];
-			return alias;
+			return (TestAlias)hash[aliasName + profileName];
 		}
 		public void Add(TestAlias alias) {
 			hash.Add(alias.Name + alias.ProfileName, alias);
@@ -614,8 +613,7 @@ namespace DevExpress.EasyTest.Framework {
 		}
 		void Parse(string line) {
 			if(IsValid(line)) {
-				Match m;
-				m = new Regex(RegExString(@"\!\=|\=")).Match(line);
+				Match m = new Regex(RegExString(@"\!\=|\=")).Match(line);
 				name = m.Groups["ParameterName"].ToString().Trim();
                 ExtractIndex();
 				initParamValue = m.Groups["ParameterValue"].ToString().Trim();
@@ -656,7 +654,7 @@ namespace DevExpress.EasyTest.Framework {
 		public string[] ParseValue() {
 			List<string> values = new List<string>();
 			string currentValue = String.Empty;
-			bool prevQuotedSymbolIsBacleSlash = false;
+			bool prevQuotedSymbolIsBackslash = false;
 			string str = Value = initParamValue.Replace(@"\r\n", "\r\n");
 			ParserState state = ParserState.WaitForValue;
 			for(int i = 0; i < str.Length; i++) {
@@ -690,19 +688,19 @@ namespace DevExpress.EasyTest.Framework {
 					case ParserState.QuotedValue:
 						switch(str[i]) {
 							case '\'':
-								if(!prevQuotedSymbolIsBacleSlash) {
+								if(!prevQuotedSymbolIsBackslash) {
 									state = ParserState.EndQuotedValue;
 								}
 								currentValue += str[i];
-								prevQuotedSymbolIsBacleSlash = false;
+								prevQuotedSymbolIsBackslash = false;
 								break;
 							case '\\':
-								prevQuotedSymbolIsBacleSlash = !prevQuotedSymbolIsBacleSlash;
+								prevQuotedSymbolIsBackslash = !prevQuotedSymbolIsBackslash;
 								currentValue += str[i];
 								break;
 							default:
 								currentValue += str[i];
-								prevQuotedSymbolIsBacleSlash = false;
+								prevQuotedSymbolIsBackslash = false;
 								break;
 						}
 						break;

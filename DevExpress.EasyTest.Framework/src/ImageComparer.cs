@@ -54,13 +54,13 @@ namespace DevExpress.EasyTest.Framework
             bmp2.Dispose();
             return bmdiff;
         }
-        public Image AddDiffsToImage(Image img1, Bitmap bmp2) {
+        public Image AddDiffsToImage(Image img1, Bitmap diffs) {
             Bitmap bmp1 = new Bitmap(img1);
             for(int i = 0; i < img1.Width; ++i) {
                 for(int j = 0; j < img1.Height; ++j) {
                     // White pixels in the diff mark differences. Black ones have R equal to 0 and
                     // are left unchanged.
-                    if(bmp2.GetPixel(i, j).R > 0) {
+                    if(diffs.GetPixel(i, j).R > 0) {
                         bmp1.SetPixel(i, j, markColor);
                     }
                 }

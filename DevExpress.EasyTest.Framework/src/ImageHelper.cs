@@ -80,8 +80,8 @@ namespace DevExpress.EasyTest.Framework {
 			GDI32.DeleteObject(hBitmap);
 			return result;
 		}
-		public static void SetWindowSize(IntPtr hWnd, int width, int heigth) {
-			User32.SetWindowPos(hWnd, IntPtr.Zero, 0, 0, width, heigth, 0);
+		public static void SetWindowSize(IntPtr hWnd, int width, int height) {
+			User32.SetWindowPos(hWnd, IntPtr.Zero, 0, 0, width, height, 0);
 		}
 		public static Image CompareImage(Image etalonImage, Image image) {
 			bool areEqual;

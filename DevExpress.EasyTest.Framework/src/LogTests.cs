@@ -22,7 +22,6 @@ namespace DevExpress.EasyTest.Framework {
         public static LogTests LoadTestsResults(Stream testsStream) {
             try {
                 XmlSerializer xmlSerializer = new XmlSerializer(typeof(LogTests));
-                LogTests logTests = new LogTests();
                 return xmlSerializer.Deserialize(testsStream) as LogTests;
             }
             catch(Exception e) {
@@ -87,8 +86,7 @@ namespace DevExpress.EasyTest.Framework {
         public LogTest() {
             Errors = new List<LogError>();
             Messages = new List<CDATA>();
-            TimeSpan ts = TimeSpan.Zero;
-            this.Elapsed = ts.ToString();
+            this.Elapsed = TimeSpan.Zero.ToString();
         }
     }
     public class LogTestMessage {

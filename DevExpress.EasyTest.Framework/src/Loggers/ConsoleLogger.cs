@@ -90,8 +90,7 @@ namespace DevExpress.EasyTest.Framework.Loggers {
             int messageEndPosition = exception.Message.IndexOf("]]>");
             if(messageEndPosition < 0)
                 messageEndPosition = exception.Message.Length;
-            string errMessage = exception.Message.Substring(0, messageEndPosition);
-            logError.Message.Text = errMessage;
+            logError.Message.Text = exception.Message.Substring(0, messageEndPosition);
             if(exception is EasyTestException) {
                 EasyTestException easyTestException = (EasyTestException)exception;
                 // An EasyTestException becomes Warning or Failed depending on its type. Any other
@@ -206,8 +205,7 @@ namespace DevExpress.EasyTest.Framework.Loggers {
             // Hours come from TotalHours, so they can go past 23. For example, 26h5m3s gives
             // "26:05:03".
             string time = String.Format("{0:00}:{1:00}:{2:00}", (int)ts.TotalHours, ts.Minutes, ts.Seconds);
-            string resultText = String.Format("{0}. Elapsed: {1:t}", text, time);
-            return resultText;
+            return String.Format("{0}. Elapsed: {1:t}", text, time);
         }
         public string GetTestResult(string testName) {
             return GetTestResult(testName, LogTests);
@@ -282,17 +280,17 @@ namespace DevExpress.EasyTest.Framework.Loggers {
         /// </summary>
         protected virtual void SaveApplicationView(Stream stream, string fileName) {
             BinaryReader binReader = new BinaryReader(stream, Encoding.UTF8);
-            FileStream jpegFileStream = new FileStream(fileName, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
+            FileStream fileStream = new FileStream(fileName, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
             try {
-                BinaryWriter jpegBinWriter = new BinaryWriter(jpegFileStream, Encoding.UTF8);
+                BinaryWriter binWriter = new BinaryWriter(fileStream, Encoding.UTF8);
                 stream.Position = 0;
-                byte[] nulls = binReader.ReadBytes(Convert.ToInt32(stream.Length));
-                jpegBinWriter.Write(nulls);
-                jpegBinWriter.Flush();
-                jpegBinWriter.Close();
+                byte[] content = binReader.ReadBytes(Convert.ToInt32(stream.Length));
+                binWriter.Write(content);
+                binWriter.Flush();
+                binWriter.Close();
             }
             finally {
-                jpegFileStream.Close();
+                fileStream.Close();
             }
         }
         public override void SaveApplicationViews(IEnumerable<ApplicationView> applicationViews)

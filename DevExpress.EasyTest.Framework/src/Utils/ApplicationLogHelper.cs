@@ -11,8 +11,8 @@ namespace DevExpress.EasyTest.Framework.Utils {
         public ApplicationLogHelper(string logFileName) {
             appLogFileName = logFileName;
             if(appLogFileName != null && File.Exists(appLogFileName)){
-                FileInfo applictionLogStream = new FileInfo(appLogFileName);
-                this.applicationLogFileLength = applictionLogStream.Length;
+                FileInfo applicationLogFileInfo = new FileInfo(appLogFileName);
+                this.applicationLogFileLength = applicationLogFileInfo.Length;
             }
         }
         public ApplicationView GetLogView(string logFileName, string fileExtension, long startLogFileLength) {
@@ -38,8 +38,7 @@ namespace DevExpress.EasyTest.Framework.Utils {
                                 // A single Read may return fewer bytes than requested. The rest of
                                 // the array is then left as zeros.
                                 logFileStream.Read(logView, 0, logView.Length);
-                                MemoryStream memoryStream = new MemoryStream(logView);
-                                result.applicationViewStream = memoryStream;
+                                result.applicationViewStream = new MemoryStream(logView);
                             }
                         }
                         catch(Exception e) {
