@@ -12,15 +12,15 @@ using WINAPP.Module;
 using Xunit;
 
 public class ConditionalFormattingTests {
-	class X1Module : ModuleBase {
-		public X1Module() {
+	class FormattingModule : ModuleBase {
+		public FormattingModule() {
 			RequiredModuleTypes.Add(typeof(WINAPPModule));
 			RequiredModuleTypes.Add(typeof(ConditionalFormattingModule));
 		}
 	}
 	static WinApplication Setup() {
 		WinApplication app = new WinApplication();
-		app.Setup("X1", new X1Module());
+		app.Setup("WINAPP", new FormattingModule());
 		return app;
 	}
 	/// <summary>A Rule node under the List View or column node, with its colours for BackColor, then ForeColor (Empty: no target).</summary>

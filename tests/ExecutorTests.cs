@@ -29,7 +29,7 @@ public class ExecutorTests {
         Directory.CreateDirectory(dir);
         File.WriteAllText(Path.Combine(dir, "config.xml"), "<Options><Applications><Application Name=\"Plain\" AdapterAssemblyName=\"Stubs\" Module=\"WINAPP.Module.WINAPPModule, WINAPP.Module\" " +
             "UserName=\"administrator\" Password=\"000000\" LogFileName=\"" + Path.Combine(dir, "app.log") + "\" /></Applications></Options>");
-        File.WriteAllText(Path.Combine(dir, "T.ets"), "; E1\n#Application Plain\n*Action Navigation(Vehicle)\n" + commands);
+        File.WriteAllText(Path.Combine(dir, "T.ets"), "; a script on the plain application\n#Application Plain\n*Action Navigation(Vehicle)\n" + commands);
         return dir;
     }
     [Theory]

@@ -63,7 +63,7 @@ public class HostTests {
 	[Fact]
 	public void SchedulerSettingsShowOnlyForSchedulerEditors() {
 		XafApplication app = new XafApplication();
-		app.Setup("X2", new SchedulerModule());
+		app.Setup("WINAPP", new SchedulerModule());
 		IModelListView listView = app.FindModelClass(typeof(Vehicle)).DefaultListView;
 		ModelListViewSchedulerVisibilityCalculator calculator = new ModelListViewSchedulerVisibilityCalculator();
 		listView.EditorType = typeof(ListEditor);
@@ -76,10 +76,10 @@ public class HostTests {
 	[Fact]
 	public void CustomizationModuleHandsItsAssemblyToTheApplication() {
 		XafApplication with = new XafApplication();
-		with.Setup("X4", new BusinessClassLibraryCustomizationModule(typeof(Vehicle).Assembly));
+		with.Setup("WINAPP", new BusinessClassLibraryCustomizationModule(typeof(Vehicle).Assembly));
 		Assert.NotNull(with.FindModelClass(typeof(Vehicle)));
 		XafApplication without = new XafApplication();
-		without.Setup("X4", new BusinessClassLibraryCustomizationModule());
+		without.Setup("WINAPP", new BusinessClassLibraryCustomizationModule());
 		Assert.Null(without.FindModelClass(typeof(Vehicle)));
 	}
 }

@@ -24,8 +24,8 @@ static class Dialogs {
         using (var timer = new Timer { Interval = 200 }) {
             timer.Tick += delegate {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList()) {
-                    var text = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-                    seen.Add(text == null ? form.Text : form.Text + ": " + text.GetValue(form));
+                    var textField = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                    seen.Add(textField == null ? form.Text : form.Text + ": " + textField.GetValue(form));
                     form.Close();
                 }
             };

@@ -29,7 +29,7 @@ namespace DevExpress.ExpressApp.EasyTest {
 		XafApplication application;
 		string logFileName;
 		Form mainForm, confirmationForm;
-		Action running, confirmed;
+		Action running, awaitingAnswer;
 		bool answeringYes;
 
 		public ICommandAdapter RunApplication(TestApplication testApplication) {
@@ -62,7 +62,7 @@ namespace DevExpress.ExpressApp.EasyTest {
 			foreach(Form form in new[] { confirmationForm, mainForm })
 				if(form != null) form.Dispose();
 			confirmationForm = mainForm = null;
-			confirmed = null;
+			awaitingAnswer = null;
 		}
 		internal void Log(string text) {
 			if(logFileName != null) File.AppendAllText(logFileName, DateTime.Now.ToString("s") + " " + text + Environment.NewLine);
@@ -82,7 +82,7 @@ namespace DevExpress.ExpressApp.EasyTest {
 				return;
 			}
 			Log("Asked: " + e.Message);
-			confirmed = running;
+			awaitingAnswer = running;
 			confirmationForm = new Form { Text = application.Model.Title };
 			confirmationForm.Controls.Add(new Label { Text = e.Message, Dock = DockStyle.Fill });
 		}
@@ -99,8 +99,8 @@ namespace DevExpress.ExpressApp.EasyTest {
 		}
 		void Answer(string button) {
 			Log("Answered " + button);
-			Action action = confirmed;
-			confirmed = null;
+			Action action = awaitingAnswer;
+			awaitingAnswer = null;
 			confirmationForm.Dispose();
 			confirmationForm = null;
 			if(button != "Yes" || action == null) return;
