@@ -126,7 +126,7 @@ namespace WINAPP.Module
             }
             set
             {
-                SetPropertyValue<String>("LastUpdateUser", ref lastUpdateUser, value); ;
+                SetPropertyValue<String>("LastUpdateUser", ref lastUpdateUser, value);
             }
         }
         [CustomAttribute("AllowEdit", "false")]

@@ -23,13 +23,13 @@ namespace WINAPP.Module {
             base.UpdateDatabaseAfterUpdateSchema();
             // The account is matched by user name. The password is set only when the account is
             // first created, so a password changed later survives updates.
-            User adminstratorUser = Session.FindObject<User>(new BinaryOperator("UserName", "administrator"));
-            if (adminstratorUser == null) {
-                adminstratorUser = new User(Session);
-                adminstratorUser.UserName = "administrator";
-                adminstratorUser.FirstName = "administrator";
+            User administratorUser = Session.FindObject<User>(new BinaryOperator("UserName", "administrator"));
+            if (administratorUser == null) {
+                administratorUser = new User(Session);
+                administratorUser.UserName = "administrator";
+                administratorUser.FirstName = "administrator";
                 // Set a password if the standard authentication type is used
-                adminstratorUser.SetPassword("000000");
+                administratorUser.SetPassword("000000");
             }
             // If a role with the Administrators name doesn't exist in the database, create this role
             Role defaultRole = Session.FindObject<Role>(new BinaryOperator("Name", "Administrators"));
@@ -68,9 +68,9 @@ namespace WINAPP.Module {
             userRole.Save();
 
             // Associate our users with a role we've created
-            adminstratorUser.Roles.Add(defaultRole);
+            administratorUser.Roles.Add(defaultRole);
             // Save them to the database
-            adminstratorUser.Save();
+            administratorUser.Save();
         }
         //This method demonstrates how to add a default report into the database
         private void CreateReport(string reportName)

@@ -315,7 +315,7 @@ namespace WINAPP.Module
             }
             set
             {
-                SetPropertyValue<String>("LastUpdateUser", ref lastUpdateUser, value); ;
+                SetPropertyValue<String>("LastUpdateUser", ref lastUpdateUser, value);
             }
         }
         [CustomAttribute("AllowEdit", "false")]

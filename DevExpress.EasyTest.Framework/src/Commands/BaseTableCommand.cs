@@ -118,8 +118,8 @@ namespace DevExpress.EasyTest.Framework.Commands {
 							successfulCheckRowNumber = gridHelper.SearchRowIndex(columns, values, rowCount, ref cachedValues);
 						} else if(gridHelper.IsSuitableRow(columns, values, rowIndex, ref cachedValues))
 							successfulCheckRowNumber = rowIndex;
-						string formatedTableValues = GridControlHelper.GetFormatTableValues(cachedValues);
-						ProcessRow(successfulCheckRowNumber, Parameters[i], columns, values, formatedTableValues);
+						string formattedTableValues = GridControlHelper.GetFormatTableValues(cachedValues);
+						ProcessRow(successfulCheckRowNumber, Parameters[i], columns, values, formattedTableValues);
 					}
 				}
 			} finally {
